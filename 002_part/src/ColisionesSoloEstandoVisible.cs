@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ColisionesSoloEstandoVisible : MonoBehaviour
+{
+	private bool visible;
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	/// <summary>
+	/// Off screen, the object takes no part in collisions; GetComponent&lt;Collider&gt;() is
+	/// assumed to exist.
+	/// </summary>
+	public virtual void OnBecameInvisible()
+	{
+		if (((Transform)((Transform)transform)).tag == "Caja")
+		{
+			Debug.Log("invisible caja");
+		}
+		visible = false;
+		if ((bool)GetComponent<Rigidbody>())
+		{
+			((Transform)((Transform)transform)).GetComponent<Rigidbody>().detectCollisions = false;
+		}
+		((Transform)((Transform)transform)).GetComponent<Collider>().enabled = false;
+	}
+
+	public virtual void OnBecameVisible()
+	{
+		if (((Transform)((Transform)transform)).tag == "Caja")
+		{
+			Debug.Log("visible caja");
+		}
+		visible = true;
+		((Transform)((Transform)transform)).GetComponent<Collider>().enabled = true;
+		if ((bool)GetComponent<Rigidbody>())
+		{
+			((Transform)((Transform)transform)).GetComponent<Rigidbody>().detectCollisions = true;
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Control_rampa : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+		if ((bool)AManager.player)
+		{
+			// Within 20 units the ramp collider turns off only while the player is on the ramp;
+			// farther away it is always restored.
+			if (!(Vector3.Distance(AManager.player.transform.position, transform.position) >= 20))
+			{
+				Debug.Log("DESACTIVO CHOQUE");
+				if (AManager.enRampa)
+				{
+					Debug.Log("DESACTIVO CHOQUE");
+					((Transform)((Transform)transform)).GetComponent<Collider>().enabled = false;
+				}
+			}
+			else
+			{
+				((Transform)((Transform)transform)).GetComponent<Collider>().enabled = true;
+			}
+		}
+	}
+}

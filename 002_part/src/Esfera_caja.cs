@@ -1,0 +1,81 @@
+using System;
+using UnityEngine;
+
+[Serializable()]
+public class Esfera_caja : MonoBehaviour
+{
+	#pragma warning disable 168
+	#pragma warning restore 168
+	
+	public bool tocada;
+	
+	private bool visible;
+	
+	private bool sumada;
+	
+	public virtual void  Start()
+	{
+	}
+	
+	public virtual void  Update()
+	{
+		if (AManager.jugar && !AManager.pausa)
+		{
+			if (visible)
+			{
+				transform.Rotate(Vector3.up * Time.deltaTime * 200);
+			}
+			if (tocada)
+			{
+				transform.position = Vector3.Lerp(transform.position,AManager.player.transform.position,Time.deltaTime * 5);
+			}
+		}
+		if (AManager.player)
+		{
+			if (Vector3.Distance(AManager.player.transform.position,transform.position) < 2)
+			{
+				// sumada makes the 5 points count once. Disabling the collider stops further
+				// contacts.
+				if (!sumada)
+				{
+					sumada = true;
+					((Collider)(((Transform)transform).GetComponent<Collider>())).enabled = false;
+					f s = ((f)(GameObject.Find("Script").GetComponent("Main")));
+					s.PlayScoreSound();
+					AManager.puntos += 5;
+					Objeto obj = null;
+					obj = ((Objeto)(GetComponent(typeof(Objeto))));
+					// The sphere tally and score panel advance only if the Objeto was not already
+					// marked as touched.
+					if (!obj.GetTocada())
+					{
+						obj.SetTocada(true);
+						s.SumarEsfera();
+						s.MostrarPanelScoreDelay();
+					}
+					s = null;
+					obj = null;
+				}
+			}
+		}
+	}
+	
+	public virtual void  OnBecameVisible()
+	{
+		visible = true;
+	}
+	
+	public virtual void  OnBecameInvisible()
+	{
+		visible = false;
+	}
+	
+	public virtual void  SetTocada(bool result)
+	{
+		tocada = result;
+	}
+	
+	public virtual void  Main()
+	{
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class Laser_nave : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	/// <summary>
+	/// Boxes go to the Main script; tagged enemies are marked or exploded directly.
+	/// </summary>
+	void OnTriggerEnter(Collider other){
+		if(other.transform.tag == "Caja"){
+			f script_main=(f)GameObject.Find("Script").GetComponent("Main");
+			script_main.OnCollisionBox(other);
+			script_main=null;
+		}else if(other.transform.tag == "Enemigo2"){
+			Objeto script=(Objeto)other.transform.GetComponent(typeof(Objeto));
+			script.SetTocada(true);
+			script=null;
+		}else if(other.transform.tag == "Enemigo1"){
+			Enemigo1 script_enemigo=(Enemigo1)other.transform.GetComponent(typeof(Enemigo1));
+			script_enemigo.Explotar();
+			script_enemigo=null;
+		}
+	}
+}
