@@ -97,11 +97,11 @@ public class XmlLector : MonoBehaviour {
     }
 
     /// <summary>
-    /// Missing keys give an empty string, never null.
+    /// Missing keys give the fallback, an empty string when none is passed.
     /// </summary>
-    public string GetString(string name)
+    public static string GetString(string name, string fallback = "")
     {
-        string ret = string.Empty;
+        string ret = fallback;
 
         if (stringsSpec != null)
         {

@@ -40,7 +40,7 @@ public class Elevador : MonoBehaviour
 	
 	private GameObject elevador;
 	
-	private f script_main;
+	private Main script_main;
 	
 	private Vector3 pos_player_en_elevador;
 	
@@ -110,7 +110,7 @@ public class Elevador : MonoBehaviour
 		}
 		pos_camara_final = new Vector3(-0.03830608f,3.671148f,-6.399187f);
 		rot_camara_final = Quaternion.Euler((float)14.0319,(float)0,(float)0);
-		script_main = ((f)(GameObject.Find("Script").GetComponent("Main")));
+		script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 	}
 	
 	public virtual void  Update()

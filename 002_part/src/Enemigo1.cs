@@ -192,7 +192,7 @@ public class Enemigo1 : MonoBehaviour
 		if (!explotando)
 		{
 			explotando = true;
-			f s = ((f)(GameObject.Find("Script").GetComponent("Main")));
+			Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 			Instantiate(s.explosion_prefab,this.transform.position,s.explosion_prefab.transform.rotation);
 			s.PlayExplossionSound();
 			// Energy is drained only if the player is within 5 units at the moment of the
@@ -216,7 +216,7 @@ public class Enemigo1 : MonoBehaviour
 	public virtual void  PlayAlarm()
 	{
 		
-		f s = ((f)(GameObject.Find("Script").GetComponent("Main")));
+		Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 		s.PlayAlarm();
 		indice_alarma += 1;
 		// With the default of 8 warnings it explodes at the 8th alarm, about 8 s after being

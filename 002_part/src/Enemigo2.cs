@@ -92,7 +92,7 @@ public class Enemigo2 : MonoBehaviour
 			}
 			else
 			{
-				f s = ((f)(GameObject.Find("Script").GetComponent("Main")));
+				Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 				s.PlayLaser();
 				lineRenderer.enabled = true;
 				s.QuitarEnergia();

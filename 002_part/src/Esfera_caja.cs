@@ -40,7 +40,7 @@ public class Esfera_caja : MonoBehaviour
 				{
 					sumada = true;
 					((Collider)(((Transform)transform).GetComponent<Collider>())).enabled = false;
-					f s = ((f)(GameObject.Find("Script").GetComponent("Main")));
+					Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 					s.PlayScoreSound();
 					AManager.puntos += 5;
 					Objeto obj = null;

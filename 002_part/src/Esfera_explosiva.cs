@@ -13,7 +13,7 @@ public class Esfera_explosiva : MonoBehaviour {
 
 	private float speed=2;
 	
-	private f script_main; 
+	private Main script_main; 
 	private Light luz;
 	private bool maxima_luz;
 
@@ -35,7 +35,7 @@ public class Esfera_explosiva : MonoBehaviour {
 		this.transform.GetComponent<Renderer>().material.color=color_esfera;
 
 		explotar=true;
-		script_main=(f)GameObject.Find("Script").GetComponent("Main");
+		script_main=(Main)GameObject.Find("Script").GetComponent("Main");
 		yield return new WaitForSeconds(0.2f);
 		// The blast is centred on the player, not on the sphere, with radius 7.
 		Collider[] colliders=Physics.OverlapSphere(AManager.player.transform.position, 7);

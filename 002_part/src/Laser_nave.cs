@@ -17,7 +17,7 @@ public class Laser_nave : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider other){
 		if(other.transform.tag == "Caja"){
-			f script_main=(f)GameObject.Find("Script").GetComponent("Main");
+			Main script_main=(Main)GameObject.Find("Script").GetComponent("Main");
 			script_main.OnCollisionBox(other);
 			script_main=null;
 		}else if(other.transform.tag == "Enemigo2"){

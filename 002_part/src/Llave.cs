@@ -33,7 +33,7 @@ public class Llave : MonoBehaviour {
 					Debug.Log("en LLAVE "+AManager.tiene_llave);
 			
 					Debug.Log("Tiene llave ");
-					f script  =(f)GameObject.Find("Script").GetComponent("Main");
+					Main script  =(Main)GameObject.Find("Script").GetComponent("Main");
 					script.PlayScoreSound();
 					script.MostrarPanelScoreDelay();
 					script =null;

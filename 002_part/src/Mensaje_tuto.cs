@@ -70,6 +70,11 @@ public partial class Mensaje_tuto : MonoBehaviour {
 		}
 	}
 	
+	public virtual void ChangeColor (GameObject obj) {
+		Color cl = obj.GetComponent<Renderer>().material.color;
+		obj.GetComponent<Renderer>().material.color = Color.Lerp(cl, new Color(cl.r, cl.g, cl.b, 0), Time.deltaTime);
+	}
+	
 	public virtual void OnBecameVisible () {
 		visible = true;
 	}

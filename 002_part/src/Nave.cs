@@ -83,11 +83,11 @@ public class Nave : MonoBehaviour {
 			
 				if((AManager.player.transform.parent != null && !isGrounded))	
 				{
-					// Any connected joystick counts as a mobile device and switches input to the
-					// on-screen joystick.
+					// As in Player_controller: the editor or a connected pad reads the input axes,
+					// and a device with no pad reads the on-screen joystick.
 					bool mobile_device = ((Input.GetJoystickNames()).Length>0);
-					float horizontal = (AManager.TestingInEditor() || mobile_device) ? joystick.position.x : Input.GetAxis("Horizontal");
-					float vertical = (AManager.TestingInEditor() || mobile_device) ? joystick.position.y : Input.GetAxis("Vertical");
+					float horizontal = (AManager.TestingInEditor() || mobile_device) ? Input.GetAxis("Horizontal") : joystick.position.x;
+					float vertical = (AManager.TestingInEditor() || mobile_device) ? Input.GetAxis("Vertical") : joystick.position.y;
 					
 				    Vector3 forward = new Vector3();
 				    forward += ((Camera)Camera.main.GetComponent("Camera")).transform.right * horizontal * Time.deltaTime * 10 ;

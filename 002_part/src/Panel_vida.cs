@@ -131,7 +131,7 @@ SPRITES DE LOS BOTONES")]
 					{
 						this.pressed_buttons[1] = true;
 
-						f script = (f)GameObject.Find("Script").GetComponent("Main");
+						Main script = (Main)GameObject.Find("Script").GetComponent("Main");
 						script.OnEscape(true);
 
 						script = null;
@@ -164,7 +164,7 @@ SPRITES DE LOS BOTONES")]
 					{
 						this.pressed_buttons[1] = true;
 
-						f script = (f)GameObject.Find("Script").GetComponent("Main");
+						Main script = (Main)GameObject.Find("Script").GetComponent("Main");
 						script.OnEscape(true);
 
 						script = null;

@@ -587,9 +587,7 @@ public class Player : MonoBehaviour
             Debug.Log("SUMO UNA ESTRELLA DE CAJAS");
         }
         
-        // The two halves reduce to GetSeg() > 0, so the time star depends only on the seconds
-        // value. A time with whole minutes and zero seconds earns no star.
-        if ((this.script_main.GetMin() > 0 && this.script_main.GetSeg() > 0) || (this.script_main.GetMin() < 1 && this.script_main.GetSeg() > 0)) {
+        if (this.script_main.GetMin() > 0 || this.script_main.GetSeg() > 0) {
             AManager.estrellas_completadas++;
             Debug.Log("SUMO UNA ESTRELLA DE TIEMPO");
         }

@@ -35,7 +35,7 @@ public class Puerta : MonoBehaviour
 	/// <summary>
 	/// Shared controller taken from the "Script" object, used for door sounds.
 	/// </summary>
-	private f script_main;
+	private Main script_main;
 
 	private float dist_izq;
 
@@ -79,7 +79,7 @@ public class Puerta : MonoBehaviour
 
 	public virtual void Start()
 	{
-		script_main = (f)GameObject.Find("Script").GetComponent("Main");
+		script_main = (Main)GameObject.Find("Script").GetComponent("Main");
 		puerta_izq = ((Component)((Component)transform.Find("Puerta_izquierda"))).gameObject;
 		// Kinematic bodies with continuous detection let the scripted panels push colliders
 		// without being moved by physics.
@@ -197,7 +197,7 @@ public class Puerta : MonoBehaviour
 
 	public virtual void OnPlayerNear()
 	{
-		script_main = (f)GameObject.Find("Script").GetComponent("Main");
+		script_main = (Main)GameObject.Find("Script").GetComponent("Main");
 		// Level-end doors open only when the player holds the key; other doors open unless locked.
 		if (((UnityEngine.Object)((Component)this).transform).name.StartsWith("Puerta_fin_nivel"))
 		{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 [System.Serializable]
-public class f : MonoBehaviour {
+public class Main : MonoBehaviour {
 
 	[System.NonSerialized]
 	public static string GAME_PREFS_ENABLED_SCENE = "Puerta";
@@ -245,9 +245,7 @@ public class f : MonoBehaviour {
 			objetos_salud_nivel_total += GameObject.FindGameObjectsWithTag("Capsula_vida").Length;
 			objetos_salud_nivel_total += GameObject.FindGameObjectsWithTag("Esfera_energia").Length;
 			puntos_nivel_total += GameObject.FindGameObjectsWithTag("Esfera_punto").Length;
-			// The post-increment shows the count before it is raised, so the panel reads "0/N"
-			// while AManager.cajas_nivel_totales ends up as N+1.
-			score_3d_cajas.text = "0/" + AManager.cajas_nivel_totales++;
+			score_3d_cajas.text = "0/" + AManager.cajas_nivel_totales;
 			score_3d_esferas.text = "0/" + puntos_nivel_total;
 			musica_level_sound.Play();
 			InvokeRepeating("CountDown", 1, 1);
@@ -641,8 +639,7 @@ public class f : MonoBehaviour {
 	}
 	public void SumandoReloj() {
 		if (tiempo_sumado < AManager.tiempo_a_sumar) {
-			// The seconds count is allowed to reach 60 before it rolls over.
-			if (seg < 60) {
+			if (seg < 59) {
 				seg++;
 				AManager.seg = seg;
 			} else {
@@ -811,7 +808,7 @@ public class f : MonoBehaviour {
 		// The interstitial shows only after the configured number of minutes; the counter is then
 		// reset.
 		if (AManager.lapsed_time_intersticial >= AManager.interval_intersticial) {
-			AManager.mostre_intersticial = true;
+			AManager.last_intersticial_show = Time.time;
 			AdmobAd.Instance().ShowInterstitialAd();
 			AManager.lapsed_time_intersticial = 0;
 		}

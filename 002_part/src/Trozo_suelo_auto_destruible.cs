@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class Trozo_suelo_auto_destruible : MonoBehaviour {
+}
