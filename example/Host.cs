@@ -16,6 +16,7 @@ public static class Host
 	/// Sets the device and loads the first scene.
 	public static void Start(string scene, RuntimePlatform platform, SystemLanguage language, string prefsFile)
 	{
+		Engine.Reset();
 		Application.platform = platform;
 		Application.systemLanguage = language;
 		PlayerPrefs.FilePath = prefsFile;

@@ -7,6 +7,7 @@ public class AdmobAd
 	static AdmobAd instance;
 	bool ready;
 
+	internal static void Reset() { instance = null; }
 	public static AdmobAd Instance() { return instance ?? (instance = new AdmobAd()); }
 
 	public bool InterstitialOnScreen { get; private set; }

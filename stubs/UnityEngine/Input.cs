@@ -40,6 +40,13 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; private set; }
 
+		internal static void Reset()
+		{
+			keysDown.Clear(); axes.Clear(); fingers.Clear();
+			mouseDown = mouseHeld = mouseUp = gamepad = false;
+			mousePosition = acceleration = Vector3.zero;
+		}
+
 		// Host side: set before a frame.
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
