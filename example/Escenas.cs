@@ -164,9 +164,11 @@ public static partial class Escenas
 	{
 		NivelBase();        // z -10 .. 40: start elevator, score panel, walk, jump, spin, ball, super robot, HUD, camera
 		NivelPeligros();    // z 40 .. 140: pick-ups, damage and check points, enemies, moving hazards
-		NivelPlataformas(); // z 140 .. 340: platforms, doors and buttons, teleporters, ship, end of level, helpers
+		NivelPlataformas(); // z 140 .. 280: platforms, doors and buttons, teleporters, ship
+		NivelFinal();       // z 280 .. 340: end door, end elevator, end trigger; distance helpers at the sides
 	}
 	static partial void NivelBase();
 	static partial void NivelPeligros();
 	static partial void NivelPlataformas();
+	static partial void NivelFinal();
 }
