@@ -149,13 +149,14 @@ namespace UnityEngine
 		{
 			List<Collider> all = Live();
 			Dictionary<Collider, Bounds> bounds = all.ToDictionary(c => c, c => c.bounds);
+			Dictionary<Collider, Rigidbody> bodies = all.ToDictionary(c => c, Body);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider, bool, string)> sends = new List<(Collider, Collider, bool, string)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = Body(a), rb = Body(b);
+					Rigidbody ra = bodies[a], rb = bodies[b];
 					if (!ra && !rb || ra == rb || ignored.Contains((a, b)) || Gap(bounds[a], bounds[b]) >= 0.1f) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					now.Add((a, b));
