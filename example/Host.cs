@@ -17,6 +17,7 @@ public static class Host
 	public static void Start(string scene, RuntimePlatform platform, SystemLanguage language, string prefsFile)
 	{
 		Engine.Reset();
+		Engine.Step = 1f / 30;
 		Application.platform = platform;
 		Application.systemLanguage = language;
 		PlayerPrefs.FilePath = prefsFile;

@@ -152,12 +152,14 @@ namespace UnityEngine
 			Dictionary<Collider, Rigidbody> bodies = all.ToDictionary(c => c, Body);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider, bool, string)> sends = new List<(Collider, Collider, bool, string)>();
-			for (int i = 0; i < all.Count; i++)
-				for (int j = i + 1; j < all.Count; j++)
+			// Sweep along z: only colliders whose z spans come within 0.1 are paired; each pair keeps creation order.
+			List<int> order = Enumerable.Range(0, all.Count).OrderBy(k => bounds[all[k]].min.z).ToList();
+			for (int i = 0; i < order.Count; i++)
+				for (int j = i + 1; j < order.Count && bounds[all[order[j]]].min.z - bounds[all[order[i]]].max.z < 0.1f; j++)
 				{
-					Collider a = all[i], b = all[j];
+					Collider a = all[Math.Min(order[i], order[j])], b = all[Math.Max(order[i], order[j])];
 					Rigidbody ra = bodies[a], rb = bodies[b];
-					if (!ra && !rb || ra == rb || ignored.Contains((a, b)) || Gap(bounds[a], bounds[b]) >= 0.1f) continue;
+					if (ReferenceEquals(ra, null) && ReferenceEquals(rb, null) || ReferenceEquals(ra, rb) || ignored.Contains((a, b)) || Gap(bounds[a], bounds[b]) >= 0.1f) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					now.Add((a, b));
 					sends.Add((a, b, trigger, touching.ContainsKey((a, b)) ? "Stay" : "Enter"));
