@@ -65,6 +65,11 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			Draws.Clear();
+			BeginScript();
+		}
+		// As in Unity, each script's OnGUI starts with the default skin and colours.
+		internal static void BeginScript()
+		{
 			current = null;
 			color = Color.white;
 			backgroundColor = Color.white;
