@@ -27,6 +27,9 @@ public static class Juego
 	{
 		foreach (KeyValuePair<FieldInfo, object> f in Inicial) f.Key.SetValue(null, f.Value);
 		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs_" + Guid.NewGuid().ToString("N") + ".txt");
+		// The last run's objects go quietly, as when the program was closed.
+		Engine.Output = _ => { };
+		Engine.Reset();
 		Salida.Clear();
 		Engine.Output = Salida.Add;
 		Host.Start(escena, plataforma, idioma, Prefs);
