@@ -64,7 +64,7 @@ public static partial class Escenas
 		GameObject luces = Obj("Luces_pasillo", new Vector3(-15, 4, 296));
 		Obj("Point light", luces.transform.position, luces.transform).AddComponent<Light>();
 		Add<LightOffOnFar>(luces);
-		GameObject estanque = Obj("Estanque", new Vector3(-15, 0.8f, 306));
+		GameObject estanque = Obj("Estanque_final", new Vector3(-15, 0.8f, 306));
 		Cubo("Superficie_estanque", estanque.transform.position, new Vector3(8, 0.1f, 8), null, estanque.transform);
 		Add<Agua_unity>(estanque);
 		GameObject pila = Obj("Pila_cajas", new Vector3(-15, 0.75f, 316));

@@ -125,7 +125,13 @@ public static partial class Escenas
 		main = Add<Main>(script);
 		main.depurador = depurador.GetComponent<GUIText>();
 		main.joystick = joystick.GetComponent<Joystick>();
-		foreach (string clip in new[] { "glass-break", "NearExplosionA", "Big_wood_break" }) Sonido(script.transform, clip);
+		// Main plays these by clip name on its own object, and its one-shots on the first of them.
+		foreach (string clip in new[] { "glass-break", "NearExplosionA", "Big_wood_break" })
+		{
+			AudioSource s = script.AddComponent<AudioSource>();
+			s.clip = Clip(clip);
+			s.playOnAwake = false;
+		}
 		foreach (FieldInfo f in typeof(Main).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
 			f.SetValue(main, Sonido(script.transform, f.Name));
 		main.color_naranja = new Color(1, 0.5f, 0);
@@ -136,8 +142,13 @@ public static partial class Escenas
 		main.explosion_esfera_prefab = Prefab("Explosion_esfera", g => g.AddComponent<ParticleSystem>().loop = false);
 		main.efecto_giro_prefab = Prefab("Efecto_giro", g => g.AddComponent<ParticleSystem>().loop = false);
 		main.energia_super_robot_prefab = Prefab("Energia_super_robot", g => g.AddComponent<ParticleSystem>());
-		main.esfera_punto_prefab = Prefab("Esfera_punto", g => { g.tag = "Esfera_punto"; Esfera(g); });
-		main.esfera_explosiva_prefab = Prefab("Esfera_explosiva", g => { Esfera(g); Add<Esfera_explosiva>(g); });
+		main.esfera_punto_prefab = Prefab("Esfera_punto", g => { g.tag = "Esfera_punto"; Esfera(g); g.AddComponent<Objeto>(); });
+		main.esfera_explosiva_prefab = Prefab("Esfera_explosiva", g =>
+		{
+			Esfera(g);
+			Add<Esfera_explosiva>(g);
+			Obj("Luz_esfera_explosiva", Vector3.zero, g.transform).AddComponent<Light>().intensity = 0;
+		});
 		main.llave_prefab = Prefab("Llave", g => { g.tag = "Llave"; Esfera(g); Add<Llave>(g); });
 		main.suelo_autodestruible_prefab = Prefab("Suelo_autodestruible", g => { g.tag = "Suelo_autodestruible"; });
 	}

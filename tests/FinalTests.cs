@@ -183,7 +183,7 @@ public class FinalTests
 		Vector2 repetido = GameObject.Find("Muro_final").GetComponent<Renderer>().material.mainTextureScale;
 		Assert.Equal(Mathf.Cos(1f / 30) * 0.5f + 5, repetido.x, 4);
 		Assert.Equal(Mathf.Sin(1f / 30) * 0.5f + 2.5f, repetido.y, 4);
-		Transform[] lejanos = new[] { "Farolas", "Luces_pasillo", "Estanque", "Pila_cajas" }.Select(n => GameObject.Find(n).transform).ToArray();
+		Transform[] lejanos = new[] { "Farolas", "Luces_pasillo", "Estanque_final", "Pila_cajas" }.Select(n => GameObject.Find(n).transform).ToArray();
 		Func<bool, bool> hijos = activos => lejanos.All(p => p.Cast<Transform>().All(h => h.gameObject.activeSelf == activos));
 
 		// At the start the camera sees the side helpers there; the end's are far and off.
