@@ -43,10 +43,10 @@ public static partial class Escenas
 		CajaBase("Caja_sorpresa3", -1.5f, 18);
 
 		// Camera zones: a fixed rotation, and a corridor whose walls the camera's sensor meets.
-		ZonaBase("Rotate_by_trigger", new Vector3(0, 2, 24), new Vector3(4, 3, 2), null).AddComponent<Rotate_cam_by_trigger>().rotation = new Vector3(40, 0, 0);
+		Zona("Rotate_by_trigger", new Vector3(0, 2, 24), new Vector3(4, 3, 2)).AddComponent<Rotate_cam_by_trigger>().rotation = new Vector3(40, 0, 0);
 		Cubo("Pared_izquierda", new Vector3(-2.5f, 2.5f, 28), new Vector3(1, 8, 10));
 		Cubo("Pared_derecha", new Vector3(2.5f, 2.5f, 28), new Vector3(1, 8, 10));
-		GameObject sensor = ZonaBase("Sensor_paredes", Camera.main.transform.position, new Vector3(5, 1, 1), null);
+		GameObject sensor = Zona("Sensor_paredes", Camera.main.transform.position, new Vector3(5, 1, 1));
 		sensor.transform.parent = Camera.main.transform;
 		sensor.AddComponent<Rigidbody>().isKinematic = true;
 		sensor.AddComponent<Chocando_pared>();
@@ -60,8 +60,8 @@ public static partial class Escenas
 		main.objeto_mensaje_suelo_explosionable.tag = "Texto_dialogo";
 
 		// The ball lane: a low ceiling, an accelerator and a ramp.
-		ZonaBase("Techo_bajo", new Vector3(6, 2, 24), new Vector3(2, 3, 2), "Obstaculo");
-		ZonaBase("Acelerador", new Vector3(6, 1.5f, 30), new Vector3(2, 1.5f, 2), null).AddComponent<Acelerador>();
+		Zona("Techo_bajo", new Vector3(6, 2, 24), new Vector3(2, 3, 2), "Obstaculo");
+		Zona("Acelerador", new Vector3(6, 1.5f, 30), new Vector3(2, 1.5f, 2)).AddComponent<Acelerador>();
 		Cubo("Rampa", new Vector3(6, 1.25f, 36), new Vector3(2, 1, 2), "Rampa").AddComponent<Control_rampa>();
 
 		// The other camera scripts, each on an object of its own.
@@ -80,15 +80,6 @@ public static partial class Escenas
 	static TextMesh TextoBase(string name, Vector3 pos, Transform parent)
 	{
 		return VistaBase(name, pos, parent).gameObject.AddComponent<TextMesh>();
-	}
-
-	/// An invisible trigger zone.
-	static GameObject ZonaBase(string name, Vector3 pos, Vector3 scale, string tag)
-	{
-		GameObject go = Obj(name, pos, null, tag);
-		go.transform.localScale = scale;
-		go.AddComponent<BoxCollider>().isTrigger = true;
-		return go;
 	}
 
 	/// A box on the floor (tag Caja, body, Caja script) holding hidden children.

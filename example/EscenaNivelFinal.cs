@@ -6,15 +6,6 @@ using UnityEngine;
 
 public static partial class Escenas
 {
-	static GameObject ZonaFin(string name, Vector3 pos, Vector3 size, string tag, Transform parent = null)
-	{
-		GameObject go = Obj(name, pos, parent, tag);
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = size;
-		box.isTrigger = true;
-		return go;
-	}
-
 	static partial void NivelFinal()
 	{
 		// The key only wakes (and flies to the robot) once the robot is near its pedestal; the key
@@ -29,7 +20,7 @@ public static partial class Escenas
 		ParticleSystem lluvia = Particulas("Lluvia", new Vector3(15, 10, 292), null);
 		lluvia.playOnAwake = false;
 		Add<Lluvia>(lluvia.gameObject).sonido_lluvia = Sonido(lluvia.transform, "lluvia");
-		ZonaFin("Chivato_lluvia", new Vector3(0, 2, 291), new Vector3(40, 4, 6), "Chivato lluvia", lluvia.transform);
+		Zona("Chivato_lluvia", new Vector3(0, 2, 291), new Vector3(40, 4, 6), "Chivato lluvia", lluvia.transform);
 
 		// The door's origin is its elevator's, so the elevator's local rise is straight up.
 		Transform puerta = Obj("Puerta_fin_nivel", new Vector3(0, 0.75f, 304)).transform;
@@ -42,7 +33,7 @@ public static partial class Escenas
 		Add<Objeto>(candado).fadeSizeDestroy = true;
 		GameObject suelo = Cubo("Suelo", new Vector3(0, 0.8f, 304), new Vector3(3, 0.2f, 3), "Suelo_ascensor", puerta);
 		Add<Elevador>(suelo);
-		ZonaFin("Chivato_fin_nivel", new Vector3(0, 7.5f, 304), new Vector3(3, 1, 3), "Chivato_fin_nivel");
+		Zona("Chivato_fin_nivel", new Vector3(0, 7.5f, 304), new Vector3(3, 1, 3), "Chivato_fin_nivel");
 
 		// Near the start: seen by the camera there, not from the end.
 		GameObject cascada = Cubo("Cascada", new Vector3(-15, 3, 12), new Vector3(2, 4, 0.5f));

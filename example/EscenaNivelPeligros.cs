@@ -5,15 +5,6 @@ using UnityEngine;
 public static partial class Escenas
 {
 	/// An invisible trigger box of the given world size.
-	static GameObject ChivatoPeligro(string name, Vector3 pos, Vector3 size, string tag = null, Transform parent = null)
-	{
-		GameObject go = Obj(name, pos, parent, tag);
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = size;
-		box.isTrigger = true;
-		return go;
-	}
-
 	static GameObject RecogidaPeligro(string name, string tag, float z, Transform parent = null)
 	{
 		GameObject g = Obj(name, new Vector3(0, 1.5f, z), parent, tag);
@@ -32,7 +23,7 @@ public static partial class Escenas
 		Add<Reloj>(RecogidaPeligro("Esfera_reloj", "Reloj", 58, reloj)).tiempo_extra = 10;
 		Obj("Extra_text", new Vector3(0, 2.7f, 58), reloj).AddComponent<TextMesh>();
 
-		ChivatoPeligro("Check_point", new Vector3(0, 2, 62), new Vector3(40, 4, 0.5f), "Check_point").AddComponent<ParticleSystem>();
+		Zona("Check_point", new Vector3(0, 2, 62), new Vector3(40, 4, 0.5f), "Check_point").AddComponent<ParticleSystem>();
 
 		GameObject laser = Obj("Laser", new Vector3(0, 9, 68));
 		for (int i = 0; i < 2; i++)
@@ -48,7 +39,7 @@ public static partial class Escenas
 		Pared_apisonadora apisonadora = Add<Pared_apisonadora>(pared);
 		apisonadora.efecto_humo = true;
 		apisonadora.humo_chocando_suelo = Prefab("Humo_pared", g => { g.AddComponent<ParticleSystem>().loop = false; Add<DestroyOnStop>(g); });
-		ChivatoPeligro("Chivato_pared_apisonadora", pared.transform.position, new Vector3(0.9f, 1, 0.9f), null, pared.transform);
+		Zona("Chivato_pared_apisonadora", pared.transform.position, new Vector3(9, 4, 1.8f), null, pared.transform);
 
 		GameObject rampa = Obj("Rampa_bolas", new Vector3(0, 0.75f, 100));
 		Add<Rampa_bolas>(rampa).fire_ball_prefab = Prefab("Piedra", g => {
@@ -58,7 +49,7 @@ public static partial class Escenas
 			g.AddComponent<Rigidbody>();
 			Add<Piedra>(g).speed = 20;
 		});
-		ChivatoPeligro("Chivato_lanzar_piedras", new Vector3(0, 2, 100), new Vector3(40, 4, 10), null, rampa.transform);
+		Zona("Chivato_lanzar_piedras", new Vector3(0, 2, 100), new Vector3(40, 4, 10), null, rampa.transform);
 
 		Fogarada fuego = Add<Fogarada>(Particulas("Fuego", new Vector3(0, 0.75f, 110), null).gameObject);
 		fuego.sonido_fogarada = Sonido(fuego.transform, "Sonido_fogarada");
@@ -80,6 +71,6 @@ public static partial class Escenas
 		GameObject agua = Obj("Estanque", new Vector3(-14, 0.5f, 100));
 		Add<Agua_unity>(agua);
 		Cubo("Superficie_agua", agua.transform.position, new Vector3(8, 0.6f, 10), "Agua", agua.transform).GetComponent<BoxCollider>().isTrigger = true;
-		foreach (int lado in new[] { -1, 1 }) ChivatoPeligro("Chivato_caida", new Vector3(21 * lado, 0, 90), new Vector3(2, 6, 100), "Chivato_caida");
+		foreach (int lado in new[] { -1, 1 }) Zona("Chivato_caida", new Vector3(21 * lado, 0, 90), new Vector3(2, 6, 100), "Chivato_caida");
 	}
 }

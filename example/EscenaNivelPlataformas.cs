@@ -15,7 +15,7 @@ public static partial class Escenas
 
 		// The jump box: the script's collider and, beside it, the visible top that sinks while pressed.
 		Transform salto = Obj("Caja_salto", new Vector3(0, 0.75f, 157)).transform;
-		Add<Caja_salto>(Gatillo("Muelle", new Vector3(0, 1.15f, 157), new Vector3(2, 0.8f, 2), salto, "Caja_salto", false));
+		Add<Caja_salto>(Zona("Muelle", new Vector3(0, 1.15f, 157), new Vector3(2, 0.8f, 2), "Caja_salto", salto, false));
 		Pieza("Plataforma_visible", new Vector3(0, 1.54f, 157), new Vector3(2, 0.2f, 2), salto);
 
 		// The lift rests at the floor (local y -16.97) and rises to local y 21.643, by the high ledge.
@@ -44,7 +44,7 @@ public static partial class Escenas
 		for (int k = 1; k <= 2; k++)
 		{
 			Vector3 p = new Vector3(0, 0.85f, 178 + 12 * k);
-			Gatillo("Entrada", p + Vector3.up * 1.15f, new Vector3(1.5f, 2, 1.5f), Cubo("Teletransportador_" + k, p, new Vector3(2, 0.2f, 2), null, tele).transform, "Teletransportador" + k);
+			Zona("Entrada", p + Vector3.up * 1.15f, new Vector3(1.5f, 2, 1.5f), "Teletransportador" + k, Cubo("Teletransportador_" + k, p, new Vector3(2, 0.2f, 2), null, tele).transform);
 		}
 
 		// More than 50 from the lift, which unparents the robot nearer than that.
@@ -58,7 +58,7 @@ public static partial class Escenas
 		GameObject big = Cubo("Big_navy", new Vector3(-6, 5.525f, 244), new Vector3(10, 9.55f, 20), "Big_navy");
 		big.AddComponent<Rigidbody>().isKinematic = true;
 		Add<Big_navy>(big);
-		Gatillo("Dentro_big_navy", new Vector3(-6, 11.3f, 242.5f), new Vector3(10, 2, 17), big.transform);
+		Zona("Dentro_big_navy", new Vector3(-6, 11.3f, 242.5f), new Vector3(10, 2, 17), null, big.transform);
 
 		NaveNivel();
 		GameObject caja = Cubo("Caja_bomba", new Vector3(-6, 1.75f, 259), Vector3.one * 2, "Caja");
@@ -82,27 +82,17 @@ public static partial class Escenas
 		Transform t = nave.transform;
 		Pieza("Puerta", o + new Vector3(0, -1.25f, -2), new Vector3(2, 1.5f, 0.2f), t).transform.localRotation = Quaternion.Euler(52, -180.3179f, -90);
 		Particulas("Humo", o + new Vector3(0, -2, -2), t).playOnAwake = false;
-		GameObject laser = Gatillo("Laser_nave", o + new Vector3(0, -7.25f, 0), new Vector3(0.4f, 10, 0.4f), t);
+		GameObject laser = Zona("Laser_nave", o + new Vector3(0, -7.25f, 0), new Vector3(0.4f, 10, 0.4f), null, t);
 		laser.AddComponent<Renderer>().material = Mat("Laser_nave");
 		Add<Laser_nave>(laser);
-		Gatillo("Chivato_puerta_nave", o + new Vector3(0, -1.05f, -4), new Vector3(3, 3, 2), t);
-		Add<Chivato_suelo_debajo_nave>(Gatillo("Chivato_suelo_debajo_nave", o + new Vector3(0, -2.75f, 0), new Vector3(3, 1, 4), t));
+		Zona("Chivato_puerta_nave", o + new Vector3(0, -1.05f, -4), new Vector3(3, 3, 2), null, t);
+		Add<Chivato_suelo_debajo_nave>(Zona("Chivato_suelo_debajo_nave", o + new Vector3(0, -2.75f, 0), new Vector3(3, 1, 4), null, t));
 		GameObject mensaje = Pieza("mensaje_nave", new Vector3(-2, 4, 262), Vector3.one, null);
 		mensaje.AddComponent<TextMesh>();
 		mensaje.AddComponent<MirarCamara>();
 	}
 
 	/// A box collider of the given world size (a trigger unless told otherwise).
-	static GameObject Gatillo(string name, Vector3 pos, Vector3 size, Transform parent, string tag = null, bool trigger = true)
-	{
-		GameObject g = Obj(name, pos, parent, tag);
-		Vector3 s = g.transform.lossyScale;
-		BoxCollider c = g.AddComponent<BoxCollider>();
-		c.size = new Vector3(size.x / s.x, size.y / s.y, size.z / s.z);
-		c.isTrigger = trigger;
-		return g;
-	}
-
 	/// A padlocked door across z 152 at x, and its button at z 147. The button's raised local y is
 	/// -25.09427 (Player), so the door's origin sits that far above the floor.
 	static void PuertaBoton(int n, float x, bool soloAbrir, Color color)

@@ -39,6 +39,17 @@ public static partial class Escenas
 		return go;
 	}
 
+	/// An invisible box collider (a trigger unless told otherwise), its size in world units.
+	public static GameObject Zona(string name, Vector3 pos, Vector3 size, string tag = null, Transform parent = null, bool trigger = true)
+	{
+		GameObject go = Obj(name, pos, parent, tag);
+		Vector3 s = go.transform.lossyScale;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(size.x / s.x, size.y / s.y, size.z / s.z);
+		box.isTrigger = trigger;
+		return go;
+	}
+
 	public static T Add<T>(GameObject go) where T : Component
 	{
 		T c = go.AddComponent<T>();
