@@ -9,11 +9,7 @@ using Xunit;
 public class FinalTests
 {
 	/// Puts the robot on the walking line at z (the camera behind it), as if it had walked there.
-	static void Llevar(float z, float y = 2)
-	{
-		AManager.player.transform.position = new Vector3(0, y, z);
-		Camera.main.transform.position = new Vector3(0, y + 5, z - 10);
-	}
+	static void Llevar(float z, float y = 2) { Juego.Poner(0, y, z); }
 
 	/// The robot rides into the end trigger; the level-complete dialog slides in.
 	static void Terminar()

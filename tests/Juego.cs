@@ -42,6 +42,13 @@ public static class Juego
 			if (!Host.Command(linea)) break;
 	}
 
+	/// The robot at (x, y, z) and the camera behind it, as if it had walked there.
+	public static void Poner(float x, float y, float z)
+	{
+		AManager.player.transform.position = new Vector3(x, y, z);
+		Camera.main.transform.position = new Vector3(x, y + 5, z - 10);
+	}
+
 	public static List<string> Pantalla()
 	{
 		int desde = Salida.Count;

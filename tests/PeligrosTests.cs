@@ -14,14 +14,7 @@ public class PeligrosTests
 	{
 		Juego.Iniciar("Level1");
 		Juego.Jugar("frames 2");
-		Poner(0, 2, z);
-	}
-
-	/// The robot at (x, y, z) and the camera behind it.
-	static void Poner(float x, float y, float z)
-	{
-		AManager.player.transform.position = new Vector3(x, y, z);
-		Camera.main.transform.position = new Vector3(x, y + 5, z - 10);
+		Juego.Poner(0, 2, z);
 	}
 
 	static Vector3 Pos(string name) { return GameObject.Find(name).transform.position; }
@@ -87,19 +80,19 @@ public class PeligrosTests
 		Vector3 guardada = AManager.position_check_point;
 		Assert.InRange(guardada.z, 61, 62);
 
-		Poner(0, 2, 68);
+		Juego.Poner(0, 2, 68);
 		Assert.True(Hasta(() => AManager.energia == 4, 70));
 		Assert.Contains("sound: sonido_electrocucion", Juego.Salida);
 		Assert.True(Dibuja("barras_vida3"));
 
-		Poner(-14, 2, 100);
+		Juego.Poner(-14, 2, 100);
 		Juego.Jugar("frames 12");
 		Assert.Equal(1, AManager.vida);
 		Assert.Equal(guardada, AManager.player.transform.position);
 		Assert.Contains("sound: salpicon_sonido", Juego.Salida);
 		Assert.True(Dibuja("0"));
 
-		Poner(19.6f, 2, 90);
+		Juego.Poner(19.6f, 2, 90);
 		Juego.Jugar("frames 12");
 		Assert.True(AManager.game_over);
 		Juego.Jugar("frames 60");
@@ -118,7 +111,7 @@ public class PeligrosTests
 
 		// Enemigo1 wakes within 8 of the robot, on a ledge above it: rises, chases and explodes on its 8th alarm.
 		GameObject enemigo1 = GameObject.Find("Enemigo1");
-		Poner(0, 6, 115);
+		Juego.Poner(0, 6, 115);
 		Juego.Jugar("frames 30");
 		Assert.True(enemigo1.GetComponent<Enemigo1>().IsUp());
 		Assert.Equal(2, enemigo1.transform.position.y, 1);
@@ -131,10 +124,10 @@ public class PeligrosTests
 		Assert.Equal(4, AManager.energia);
 
 		// Enemigo2 leaves an invisible robot alone, then shoots it within 10.
-		Poner(0, 2, 55);
+		Juego.Poner(0, 2, 55);
 		Juego.Jugar("frames 2");
 		Assert.True(AManager.player_invisible);
-		Poner(0, 2, 124);
+		Juego.Poner(0, 2, 124);
 		Juego.Jugar("frames 60");
 		Assert.Equal(4, AManager.energia);
 		Assert.Equal(0, Veces("sound: laser_sonido"));
@@ -163,18 +156,18 @@ public class PeligrosTests
 		Assert.True(Hasta(() => Pos("Pared_apisonadora").y > 38, 90));
 
 		// The blades rise 2 into the robot and go back down.
-		Poner(0, 2, 76);
+		Juego.Poner(0, 2, 76);
 		Assert.True(Hasta(() => AManager.energia == 4, 150));
-		Poner(0, 2, 70);
+		Juego.Poner(0, 2, 70);
 		Assert.True(Hasta(() => Pos("Cuchillas").y > 1.3f, 150));
 		Assert.True(Hasta(() => Pos("Cuchillas").y < -0.3f, 150));
 
-		Poner(0, 2, 86);
+		Juego.Poner(0, 2, 86);
 		Assert.True(Hasta(() => AManager.vida == 1, 150));
 		Assert.Equal(AManager.pos_ini_player, AManager.player.transform.position);
 
 		// The stone ramp throws a stone at once and every 3 s while the robot is in front of it.
-		Poner(0, 2, 100);
+		Juego.Poner(0, 2, 100);
 		Juego.Jugar("frames 2");
 		GameObject[] piedras = GameObject.FindGameObjectsWithTag("Piedra");
 		Assert.Single(piedras);
@@ -187,7 +180,7 @@ public class PeligrosTests
 		piedras[0].transform.position = AManager.player.transform.position + Vector3.forward;
 		Juego.Jugar("frames 1");
 		Assert.Equal(3, AManager.energia);
-		Poner(0, 2, 60);
+		Juego.Poner(0, 2, 60);
 		Juego.Jugar("frames 120");
 		Assert.True(GameObject.FindGameObjectsWithTag("Piedra").Length <= 2);
 		Assert.True(fuego.isStopped);
@@ -252,12 +245,12 @@ public class PeligrosTests
 	public void CaidaYAguaEnMenosDe025sCuestanUnaSolaVida()
 	{
 		Nivel(0);
-		Poner(-14, 2, 100);
+		Juego.Poner(-14, 2, 100);
 		Juego.Jugar("frames 3");
-		Poner(19.6f, 2, 90);
+		Juego.Poner(19.6f, 2, 90);
 		Juego.Jugar("frames 15");
 		Assert.Equal((1, false), (AManager.vida, AManager.game_over));
-		Poner(19.6f, 2, 90);
+		Juego.Poner(19.6f, 2, 90);
 		Juego.Jugar("frames 15");
 		Assert.True(AManager.game_over);
 		Juego.SinExcepciones();
