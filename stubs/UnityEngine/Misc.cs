@@ -98,7 +98,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute;
+		public bool loop;
 		public bool playOnAwake = true;
 		public float volume = 1;
 		bool playing;

@@ -168,7 +168,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000;
 
 		public static Camera main
