@@ -10,6 +10,10 @@ public static partial class Escenas
 	{
 		// The menu camera keeps its yaw, so the joystick's x walks the robot along the doors.
 		GameObject.Find("Main Camera").GetComponent<SmoothFollowCustom>().rotationDamping = 0;
+		// The floor reaches every door, from the robot's default x to past Puerta3.
+		Transform suelo = GameObject.Find("Suelo").transform;
+		suelo.position = new Vector3(15, 0.25f, 150);
+		suelo.localScale = new Vector3(60, 1, 400);
 		for (int n = 1; n <= 3; n++) PuertaMenu(n, 5 + 15 * (n - 1));
 		GameObject alerta = Obj("Alert_dialog_cookie", Vector3.zero);
 		Add<Alert_dialog_cookie>(alerta).strings = Strings();

@@ -10,11 +10,12 @@ public static partial class Escenas
 		// The start elevator: Elevador sits on its platform, a child of the elevator it removes.
 		Cubo("Plataforma_elevador", new Vector3(0, 0.65f, -3), new Vector3(3, 0.2f, 3), null, Obj("Elevador_inicio", new Vector3(0, 0.75f, -3)).transform).AddComponent<Elevador>();
 
-		// The score panel, seen by its own camera; Main slides it in and out.
+		// The score panel, seen by its own orthographic camera; Main slides it in and out.
 		GameObject panel = VistaBase("Panel_score", new Vector3(0, 4.5f, -1000), none).gameObject;
 		panel.transform.localScale = new Vector3(4, 1, 0.1f);
 		main.panel_score = panel;
 		main.panel_camara = Obj("Camara_panel", new Vector3(0, 4.5f, -1008)).AddComponent<Camera>();
+		main.panel_camara.orthographic = true;
 		main.score_3d_cajas = TextoBase("Score_3D_cajas", new Vector3(-1, 4.5f, -1000), panel.transform);
 		main.score_3d_esferas = TextoBase("Score_3D_esferas", new Vector3(1, 4.5f, -1000), panel.transform);
 		VistaBase("Llave_texture", new Vector3(0, 4.5f, -1000), panel.transform).enabled = false;

@@ -26,8 +26,9 @@ public static partial class Escenas
 		Transform puerta = Obj("Puerta_fin_nivel", new Vector3(0, 0.75f, 304)).transform;
 		Puerta p = Add<Puerta>(puerta.gameObject);
 		p.velocidad = p.velocidad_cerrar = 3;
-		Cubo("Puerta_izquierda", new Vector3(-1, 2.75f, 300), new Vector3(2, 4, 0.5f), "Puerta", puerta);
-		Cubo("Puerta_derecha", new Vector3(1, 2.75f, 300), new Vector3(2, 4, 0.5f), "Puerta", puerta);
+		// The panels span the floor, so only the opened door lets the robot through.
+		Cubo("Puerta_izquierda", new Vector3(-10, 2.75f, 300), new Vector3(20, 4, 0.5f), "Puerta", puerta);
+		Cubo("Puerta_derecha", new Vector3(10, 2.75f, 300), new Vector3(20, 4, 0.5f), "Puerta", puerta);
 		GameObject candado = Cubo("Candado", new Vector3(0, 3, 299.4f), new Vector3(0.8f, 0.8f, 0.3f), "Candado", puerta);
 		candado.AddComponent<Rigidbody>().isKinematic = true;
 		Add<Objeto>(candado).fadeSizeDestroy = true;
@@ -59,7 +60,13 @@ public static partial class Escenas
 		Cubo("Superficie_estanque", estanque.transform.position, new Vector3(8, 0.1f, 8), null, estanque.transform);
 		Add<Agua_unity>(estanque);
 		GameObject pila = Obj("Pila_cajas", new Vector3(-15, 0.75f, 316));
-		for (int i = 0; i < 3; i++) Cubo("Caja_pila", new Vector3(-15, 1.25f + i, 316), Vector3.one, null, pila.transform);
+		// Surprise boxes that the spin breaks, stacked.
+		for (int i = 0; i < 3; i++)
+		{
+			Transform caja = CajaBase("Caja_sorpresa_pila", -15, 316).transform;
+			caja.parent = pila.transform;
+			caja.position = new Vector3(-15, 1.25f + i, 316);
+		}
 		Add<Pila_cajas>(pila);
 		Add<AutoAjustarMaterialRepetido>(Cubo("Muro_final", new Vector3(0, 5, 334), new Vector3(40, 10, 1)));
 	}

@@ -19,6 +19,8 @@ public static partial class Escenas
 		RecogidaPeligro("Esfera_energia", "Esfera_energia", 49);
 		RecogidaPeligro("Capsula_vida", "Capsula_vida", 52);
 		RecogidaPeligro("Invisibilidad", "Invisibility_point", 55);
+		// A second one, a few seconds' walk from Enemigo2, beyond Enemigo1's wake radius and its shots.
+		RecogidaPeligro("Invisibilidad", "Invisibility_point", 126).transform.position = new Vector3(9, 1.5f, 126);
 		Transform reloj = Obj("Reloj_extra", new Vector3(0, 1.5f, 58)).transform;
 		Add<Reloj>(RecogidaPeligro("Esfera_reloj", "Reloj", 58, reloj)).tiempo_extra = 10;
 		Obj("Extra_text", new Vector3(0, 2.7f, 58), reloj).AddComponent<TextMesh>();
@@ -51,17 +53,14 @@ public static partial class Escenas
 		});
 		Zona("Chivato_lanzar_piedras", new Vector3(0, 2, 100), new Vector3(40, 4, 10), null, rampa.transform);
 
-		Fogarada fuego = Add<Fogarada>(Particulas("Fuego", new Vector3(0, 0.75f, 110), null).gameObject);
+		// The fire's collision messages are on; its bounds reach the robot walking through it.
+		ParticleSystem llamas = Particulas("Fuego", new Vector3(0, 0.75f, 110), null);
+		llamas.sendCollisionMessages = true;
+		llamas.transform.localScale = new Vector3(4, 4, 2);
+		Fogarada fuego = Add<Fogarada>(llamas.gameObject);
 		fuego.sonido_fogarada = Sonido(fuego.transform, "Sonido_fogarada");
 
-		GameObject enemigo1 = Cubo("Enemigo1", new Vector3(0, 1.2f, 120), Vector3.one * 1.5f, "Enemigo1");
-		enemigo1.AddComponent<Animator>();
-		enemigo1.AddComponent<Rigidbody>().isKinematic = true;
-		Add<Objeto>(enemigo1);
-		Add<Enemigo1>(enemigo1).speed_scale = 1.5f;
-		GameObject radar = Obj("Radar", new Vector3(0, 0.8f, 120), enemigo1.transform);
-		radar.transform.localScale = new Vector3(0, 1, 0);
-		radar.AddComponent<Renderer>().material = Mat("Radar");
+		Enemigo1Peligro(new Vector3(0, 1.2f, 120));
 
 		GameObject enemigo2 = Cubo("Enemigo2", new Vector3(0, 5, 130), Vector3.one, "Enemigo2");
 		enemigo2.AddComponent<Rigidbody>().isKinematic = true;
@@ -72,5 +71,18 @@ public static partial class Escenas
 		Add<Agua_unity>(agua);
 		Cubo("Superficie_agua", agua.transform.position, new Vector3(8, 0.6f, 10), "Agua", agua.transform).GetComponent<BoxCollider>().isTrigger = true;
 		foreach (int lado in new[] { -1, 1 }) Zona("Chivato_caida", new Vector3(21 * lado, 0, 90), new Vector3(2, 6, 100), "Chivato_caida");
+	}
+
+	/// An Enemigo1 on the floor at pos, with its radar.
+	static void Enemigo1Peligro(Vector3 pos)
+	{
+		GameObject enemigo1 = Cubo("Enemigo1", pos, Vector3.one * 1.5f, "Enemigo1");
+		enemigo1.AddComponent<Animator>();
+		enemigo1.AddComponent<Rigidbody>().isKinematic = true;
+		Add<Objeto>(enemigo1);
+		Add<Enemigo1>(enemigo1).speed_scale = 1.5f;
+		GameObject radar = Obj("Radar", pos - new Vector3(0, 0.4f, 0), enemigo1.transform);
+		radar.transform.localScale = new Vector3(0, 1, 0);
+		radar.AddComponent<Renderer>().material = Mat("Radar");
 	}
 }

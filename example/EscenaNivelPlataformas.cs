@@ -65,6 +65,9 @@ public static partial class Escenas
 		caja.AddComponent<Rigidbody>().isKinematic = true;
 		Add<Caja>(caja);
 		Add<Pared_nave>(Cubo("Pared_nave", new Vector3(0, 10, 274), new Vector3(40, 20, 1), "Pared_nave"));
+		// An enemy on the floor right of the ship's start, for its laser; beyond the wake radius of
+		// a robot walking the line x 0, and over 50 from the lift.
+		Enemigo1Peligro(new Vector3(10, 1.2f, 266));
 	}
 
 	/// The ship's origin is at its hull's top, so the robot, placed one below it, sits inside; its

@@ -56,7 +56,8 @@ public static class Host
 			case "ad": AdmobAd.Instance().CloseInterstitial(); break;
 			case "pause": Engine.SendToAll("OnApplicationPause", w[1] == "on"); break;
 			case "screen": Screen_(); break;
-			case "quit": return false;
+			// The player closes the game: it gets OnApplicationQuit, as from Application.Quit.
+			case "quit": Engine.SendToAll("OnApplicationQuit"); return false;
 			default: Engine.Print("unknown command: " + line); break;
 		}
 		return !Engine.QuitRequested;
@@ -66,18 +67,25 @@ public static class Host
 	{
 		string line;
 		while ((line = input.ReadLine()) != null && Command(line)) { }
+		// The end of input closes the game too.
+		if (line == null && !Engine.QuitRequested) Command("quit");
 	}
 
 	static string V(Vector3 v) { return v.ToString(); }
 
-	/// Prints what the screen shows: the frame's GUI draws, the visible renderers and the texts.
+	/// Prints what the screen shows: the frame's GUI draws, the cameras and lights, the renderers
+	/// that an enabled camera sees and the texts.
 	static void Screen_()
 	{
 		Engine.Print("screen " + Application.loadedLevelName + " frame " + Engine.Frame);
 		foreach (GUI.Draw d in GUI.Draws)
-			Engine.Print(string.Format(CultureInfo.InvariantCulture, "gui {0} ({1:0},{2:0},{3:0},{4:0}) {5} alpha {6:0.00}", d.Kind, d.Rect.x, d.Rect.y, d.Rect.width, d.Rect.height, d.Text, d.Alpha));
-		foreach (Renderer r in Engine.All<Renderer>().Where(r => r.isVisible))
-			Engine.Print("renderer " + r.gameObject.name + " " + V(r.transform.position) + " [" + string.Join(", ", r.materials.Select(m => m.name)) + "]");
+			Engine.Print(string.Format(CultureInfo.InvariantCulture, "gui {0} ({1:0},{2:0},{3:0},{4:0}) {5} alpha {6:0.00}", d.Kind, d.Rect.x, d.Rect.y, d.Rect.width, d.Rect.height, d.Text, d.Alpha)
+				+ (d.TextColor.HasValue ? " colour " + d.TextColor.Value : ""));
+		Camera[] camaras = Engine.All<Camera>().Where(c => c.enabled).ToArray();
+		foreach (Camera c in camaras) Engine.Print("camera " + c.gameObject.name + " " + V(c.transform.position) + " rotation " + V(c.transform.eulerAngles));
+		foreach (Light l in Engine.All<Light>().Where(l => l.enabled)) Engine.Print(string.Format(CultureInfo.InvariantCulture, "light {0} intensity {1:0.00}", l.gameObject.name, l.intensity));
+		foreach (Renderer r in Engine.All<Renderer>().Where(r => r.enabled && camaras.Any(c => Vector3.Distance(c.transform.position, r.transform.position) <= c.farClipPlane)))
+			Engine.Print("renderer " + r.gameObject.name + " " + V(r.transform.position) + " [" + string.Join(", ", r.materials.Select(m => m.name)) + "] colours " + string.Join(" ", r.materials.Select(m => m.color)));
 		foreach (TextMesh t in Engine.All<TextMesh>()) Engine.Print("text " + t.gameObject.name + ": " + t.text);
 		foreach (GUIText t in Engine.All<GUIText>().Where(t => t.enabled)) Engine.Print("guitext " + t.gameObject.name + ": " + t.text);
 		foreach (Text t in Engine.All<Text>()) Engine.Print("ui " + t.gameObject.name + ": " + t.text);

@@ -36,7 +36,7 @@ public class MenuTests
 	static string Materiales(string nombre, float x)
 	{
 		string l = Juego.Pantalla().FirstOrDefault(s => s.StartsWith(string.Format(C, "renderer {0} ({1:0.0}, ", nombre, x)));
-		return l == null ? null : l.Substring(l.IndexOf('['));
+		return l == null ? null : l.Substring(l.IndexOf('['), l.IndexOf(']') - l.IndexOf('[') + 1);
 	}
 
 	/// A prefs file as an earlier run would have left it.

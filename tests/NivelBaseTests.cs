@@ -29,14 +29,16 @@ public class NivelBaseTests
 
 	static List<string> Gui() { return Juego.Pantalla().Where(l => l.StartsWith("gui ")).ToList(); }
 
+	// Counted as the scene is built, before Pila_cajas turns its far boxes off.
 	static int CajasSorpresa() { return Engine.All<Caja>().Count(c => c.name.StartsWith("Caja_sorpresa")); }
 
 	[Fact]
 	public void Inicio_de_nivel_contadores_carteles_musica_reloj_y_elevador()
 	{
 		Juego.Iniciar("Level1");
+		int cajas = CajasSorpresa();
 		Juego.Jugar("frames 2");
-		Assert.Equal("0/" + CajasSorpresa(), Texto("Score_3D_cajas"));
+		Assert.Equal("0/" + cajas, Texto("Score_3D_cajas"));
 		Assert.Equal("0/" + Escenas.main.GetPuntosNivelTotal(), Texto("Score_3D_esferas"));
 		Assert.True(Escenas.main.GetPuntosNivelTotal() >= 20);
 		Assert.Equal("This increases \n your energy", Texto("Mensaje_bola_energia"));
@@ -96,8 +98,9 @@ public class NivelBaseTests
 	public void Ataque_giratorio_rompe_cajas_explota_bombas_empuja_metal_y_abre_el_baul()
 	{
 		Juego.Iniciar("Level1", RuntimePlatform.WindowsEditor);
+		int cajas = CajasSorpresa();
 		Juego.Jugar("frames 2");
-		int cajas = CajasSorpresa(), esferas = Escenas.main.GetPuntosNivelTotal();
+		int esferas = Escenas.main.GetPuntosNivelTotal();
 		Andar("Vertical", 30);
 		Juego.Jugar("key Z;frames 3");
 		Assert.True(Escenas.main.panel_camara.enabled);
@@ -174,8 +177,8 @@ public class NivelBaseTests
 	public void Super_robot_carga_tine_ilumina_y_sus_esferas_rompen_cajas()
 	{
 		Juego.Iniciar("Level1", RuntimePlatform.WindowsEditor);
-		Juego.Jugar("frames 2");
 		int cajas = CajasSorpresa();
+		Juego.Jugar("frames 2");
 		Andar("Vertical", 70);
 		Juego.Jugar("frames 60");
 		float carga = AManager.carga_super_robot;
@@ -294,12 +297,13 @@ public class NivelBaseTests
 	public void El_total_de_cajas_es_el_de_las_sorpresa_y_se_pueden_romper_todas()
 	{
 		Juego.Iniciar("Level1");
+		List<Caja> sorpresa = Engine.All<Caja>().Where(c => c.name.StartsWith("Caja_sorpresa")).ToList();
+		int n = sorpresa.Count;
 		Juego.Jugar("frames 2");
-		int n = CajasSorpresa();
 		Assert.True(n >= 3);
 		Assert.Equal(n, AManager.cajas_nivel_totales);
 		Assert.Equal("0/" + n, Texto("Score_3D_cajas"));
-		foreach (Caja caja in Engine.All<Caja>().Where(c => c.name.StartsWith("Caja_sorpresa")).ToList())
+		foreach (Caja caja in sorpresa)
 			Escenas.main.OnHitBox(caja.GetComponent<Collider>(), false, false);
 		Juego.Jugar("frames 2");
 		Assert.Equal(n + "/" + n, Texto("Score_3D_cajas"));

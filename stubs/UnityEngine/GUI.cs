@@ -31,13 +31,15 @@ namespace UnityEngine
 	public static class GUI
 	{
 		// One recorded draw: Kind is DrawTexture, Label, Button or RotateAroundPivot; Text is the text or texture name
-		// (the angle for RotateAroundPivot, whose Rect is the pivot); Alpha is GUI.color.a at the time.
+		// (the angle for RotateAroundPivot, whose Rect is the pivot); Alpha is GUI.color.a at the time;
+		// TextColor is the colour a text is drawn in (none for a texture).
 		public struct Draw
 		{
 			public string Kind;
 			public Rect Rect;
 			public string Text;
 			public float Alpha;
+			public Color? TextColor;
 			public override string ToString()
 			{
 				return string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" ({2:0.#}, {3:0.#}, {4:0.#}, {5:0.#}) alpha {6:0.##}", Kind, Text, Rect.x, Rect.y, Rect.width, Rect.height, Alpha);
@@ -74,13 +76,13 @@ namespace UnityEngine
 			color = Color.white;
 			backgroundColor = Color.white;
 		}
-		internal static void Record(string kind, Rect rect, string text) { Draws.Add(new Draw { Kind = kind, Rect = rect, Text = text ?? "", Alpha = color.a }); }
+		internal static void Record(string kind, Rect rect, string text, Color? textColor = null) { Draws.Add(new Draw { Kind = kind, Rect = rect, Text = text ?? "", Alpha = color.a, TextColor = textColor }); }
 		static string Name(Texture t) { return ReferenceEquals(t, null) ? "" : t.name; }
 
 		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, Name(image)); }
-		public static void Label(Rect position, string text) { Record("Label", position, text); }
-		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text); }
-		public static bool Button(Rect position, string text) { Record("Button", position, text); return Clicked(position); }
+		public static void Label(Rect position, string text) { Record("Label", position, text, skin.label.normal.textColor); }
+		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, style.normal.textColor); }
+		public static bool Button(Rect position, string text) { Record("Button", position, text, skin.button.normal.textColor); return Clicked(position); }
 		public static bool Button(Rect position, Texture image) { Record("Button", position, Name(image)); return Clicked(position); }
 
 		// GUI rects have y down from the top; Input.mousePosition has y up from the bottom.

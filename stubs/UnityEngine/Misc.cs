@@ -104,7 +104,8 @@ namespace UnityEngine
 		bool playing;
 		float startTime;
 
-		static void Announce(AudioClip c) { if (!ReferenceEquals(c, null)) Engine.Print("sound: " + c.name); }
+		// A clip that starts while the listener is muted or paused is not heard.
+		static void Announce(AudioClip c) { if (!ReferenceEquals(c, null) && AudioListener.volume > 0 && !AudioListener.pause) Engine.Print("sound: " + c.name); }
 
 		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startTime < clip.length); } }
 		public void Play() { playing = true; startTime = Time.time; Announce(clip); }

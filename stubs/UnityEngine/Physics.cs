@@ -123,7 +123,9 @@ namespace UnityEngine
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
 
-		internal static void Reset() { ignored.Clear(); touching.Clear(); }
+		static HashSet<(ParticleSystem, Collider)> inParticles = new HashSet<(ParticleSystem, Collider)>();
+
+		internal static void Reset() { ignored.Clear(); touching.Clear(); inParticles.Clear(); }
 		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
 		{
@@ -177,6 +179,23 @@ namespace UnityEngine
 				Tell(a, b, trigger, phase);
 				Tell(b, a, trigger, phase);
 			}
+			ParticlePass(all, bounds);
+		}
+		static void ParticlePass(List<Collider> all, Dictionary<Collider, Bounds> bounds)
+		{
+			HashSet<(ParticleSystem, Collider)> now = new HashSet<(ParticleSystem, Collider)>();
+			foreach (ParticleSystem p in Engine.All<ParticleSystem>().Where(p => p.sendCollisionMessages && p.isPlaying).ToList())
+			{
+				Bounds zone = new Bounds(p.transform.position, p.transform.lossyScale);
+				foreach (Collider c in all.Where(c => c && Gap(bounds[c], zone) <= 0))
+				{
+					now.Add((p, c));
+					if (inParticles.Contains((p, c))) continue;
+					foreach (Behaviour b in c.gameObject.components.OfType<Behaviour>().ToList())
+						if (b.awoken && c.gameObject.activeInHierarchy) Engine.Send(b, "OnParticleCollision", p.gameObject);
+				}
+			}
+			inParticles = now;
 		}
 		static void Tell(Collider self, Collider other, bool trigger, string phase)
 		{

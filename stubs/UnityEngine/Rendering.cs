@@ -118,6 +118,9 @@ namespace UnityEngine
 
 		public Color startColor = Color.white;
 		public bool loop = true;
+		// While it plays, the object of each collider that comes within its bounds (a unit cube at
+		// the transform, scaled by its world scale) gets OnParticleCollision once.
+		public bool sendCollisionMessages;
 		public float duration = 1;
 
 		public bool playOnAwake
@@ -169,6 +172,8 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60;
 		public float farClipPlane = 1000;
+		public bool orthographic;
+		public float orthographicSize = 5;
 
 		public static Camera main
 		{
@@ -177,17 +182,19 @@ namespace UnityEngine
 
 		// Pixels per unit of (local x / local z) for a plain perspective projection on Screen.width x Screen.height.
 		float Focal() { return Screen.height / 2f / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2f); }
+		// Pixels per unit of local x and y: the perspective's at that depth, or the orthographic one, half the screen's height per orthographicSize.
+		float Scale(float z) { return orthographic ? Screen.height / 2f / orthographicSize : Focal() / z; }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 l = transform.InverseTransformPoint(position);
-			float f = Focal();
-			return new Vector3(Screen.width / 2f + l.x / l.z * f, Screen.height / 2f + l.y / l.z * f, l.z);
+			float f = Scale(l.z);
+			return new Vector3(Screen.width / 2f + l.x * f, Screen.height / 2f + l.y * f, l.z);
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			float f = Focal();
-			return transform.TransformPoint(new Vector3((position.x - Screen.width / 2f) / f * position.z, (position.y - Screen.height / 2f) / f * position.z, position.z));
+			float f = Scale(position.z);
+			return transform.TransformPoint(new Vector3((position.x - Screen.width / 2f) / f, (position.y - Screen.height / 2f) / f, position.z));
 		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
