@@ -59,13 +59,13 @@ public static partial class Escenas
 		GameObject estanque = Obj("Estanque_final", new Vector3(-15, 0.8f, 306));
 		Cubo("Superficie_estanque", estanque.transform.position, new Vector3(8, 0.1f, 8), null, estanque.transform);
 		Add<Agua_unity>(estanque);
-		GameObject pila = Obj("Pila_cajas", new Vector3(-15, 0.75f, 316));
+		GameObject pila = Obj("Pila_cajas", new Vector3(-15, 0.75f, 290));
 		// Surprise boxes that the spin breaks, stacked.
 		for (int i = 0; i < 3; i++)
 		{
-			Transform caja = CajaBase("Caja_sorpresa_pila", -15, 316).transform;
+			Transform caja = CajaBase("Caja_sorpresa_pila", -15, 290).transform;
 			caja.parent = pila.transform;
-			caja.position = new Vector3(-15, 1.25f + i, 316);
+			caja.position = new Vector3(-15, 1.25f + i, 290);
 		}
 		Add<Pila_cajas>(pila);
 		Add<AutoAjustarMaterialRepetido>(Cubo("Muro_final", new Vector3(0, 5, 334), new Vector3(40, 10, 1)));

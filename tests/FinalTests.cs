@@ -33,6 +33,10 @@ public class FinalTests
 	{
 		Juego.Iniciar("Level1");
 		Juego.Jugar("frames 2");
+		// Without the key, the door's panels across the floor keep the robot out.
+		Juego.Poner(8, 2, 296);
+		Juego.Jugar("touch 0 160 440;frames 40;release 0;frames 1");
+		Assert.True(AManager.player.transform.position.z < 300);
 		Llevar(284);
 		Juego.Jugar("frames 30");
 		Assert.True(AManager.tiene_llave);
@@ -206,6 +210,10 @@ public class FinalTests
 		Assert.True(humo.isPlaying);
 		Assert.True(lluvia.isPlaying);
 		Assert.Contains("sound: lluvia", Juego.Salida);
+		// The spin breaks the pile's boxes, and the pile goes with them.
+		Juego.Poner(-13.5f, 2, 290);
+		Juego.Jugar("touch 5 1213 555;frames 1;release 5;frames 90");
+		Assert.False(lejanos[3]);
 
 		// Back at the start, the crystal is touched: it shrinks away and its stopped glow goes.
 		Llevar(0);

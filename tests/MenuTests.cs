@@ -166,13 +166,14 @@ public class MenuTests
 	[Fact]
 	public void El_numero_de_nivel_sale_del_nombre_de_la_puerta()
 	{
-		Juego.Iniciar("Menu", prefs: PrefsCon(() => PlayerPrefs.SetString("Puerta2", "true")));
-		Caminar(0.875f, 0, 83);
+		// The floor reaches the farthest door.
+		Juego.Iniciar("Menu", prefs: PrefsCon(() => PlayerPrefs.SetString("Puerta3", "true")));
+		Caminar(0.875f, 0, 135);
 		Juego.Jugar("frames 25");
-		Assert.Equal(2, AManager.next_level);
+		Assert.Equal(3, AManager.next_level);
 		Caminar(0, 0.9f, 25);
 		Juego.Jugar("frames 60");
-		Assert.Equal("Level2", Application.loadedLevelName);
+		Assert.Equal("Level3", Application.loadedLevelName);
 		Juego.SinExcepciones();
 	}
 
@@ -247,12 +248,14 @@ public class MenuTests
 		Juego.Iniciar("Menu", RuntimePlatform.WindowsEditor, prefs: Juego.Prefs);
 		Juego.Jugar("frames 2");
 		Assert.Equal(0, AudioListener.volume);
+		Assert.DoesNotContain("sound: musica_menu_sound", Juego.Salida);
 		Pulsar("Button", "sound_off_texture");
 		Assert.Equal(1, AudioListener.volume);
 
 		Juego.Iniciar("Menu", prefs: Juego.Prefs);
 		Juego.Jugar("frames 2");
 		Assert.Equal(1, AudioListener.volume);
+		Assert.Contains("sound: musica_menu_sound", Juego.Salida);
 		Assert.NotEmpty(Dibujos("DrawTexture", "sound_on_texture"));
 		Juego.SinExcepciones();
 	}
@@ -266,8 +269,8 @@ public class MenuTests
 		Assert.Equal(AManager.player.transform.position.x, PlayerPrefs.GetFloat("last_pos_menu_x"));
 		Caminar(-0.875f, 0, 10);
 		float x = AManager.player.transform.position.x;
-		Juego.Jugar("key Escape;frames 40");
-		Pulsar("Button", "Ok");
+		// The player closes the game.
+		Juego.Jugar("quit");
 		Juego.SinExcepciones();
 
 		Juego.Iniciar("Level1", prefs: Juego.Prefs);

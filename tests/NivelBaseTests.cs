@@ -1,5 +1,6 @@
 // Tests of the level's base (z -10 .. 40): level start, walking, jump, spin attack, ball mode,
 // super robot, HUD and touch buttons, the camera; and the rules they rest on.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -101,10 +102,14 @@ public class NivelBaseTests
 		int cajas = CajasSorpresa();
 		Juego.Jugar("frames 2");
 		int esferas = Escenas.main.GetPuntosNivelTotal();
+		// The score panel's screen x in its own camera: off the left edge, then slid in.
+		Func<float> panel = () => Escenas.main.panel_camara.WorldToScreenPoint(Escenas.main.panel_score.transform.position).x;
 		Andar("Vertical", 30);
+		Assert.True(panel() < 0);
 		Juego.Jugar("key Z;frames 3");
 		Assert.True(Escenas.main.panel_camara.enabled);
 		Juego.Jugar("frames 45");
+		Assert.InRange(panel(), 100, 300);
 		Assert.Equal("1/" + cajas, Texto("Score_3D_cajas"));
 		Assert.Equal("10/" + esferas, Texto("Score_3D_esferas"));
 		Assert.Contains("sound: glass-break", Juego.Salida);
@@ -214,11 +219,10 @@ public class NivelBaseTests
 		Assert.Contains(Gui(), l => l.Contains(") texturas_botones_on1 alpha 1.00"));
 		Assert.Contains("sound: sonido_giro", Juego.Salida);
 		Juego.Jugar("release 5;frames 1");
-		Panel_vida panel = Escenas.script.GetComponent<Panel_vida>();
-		Assert.NotEqual(Color.red, panel.style.normal.textColor);
+		string rojo = "colour " + Color.red;
+		Assert.DoesNotContain(Gui(), l => l.Contains(") 00:") && l.EndsWith(rojo));
 		Juego.Jugar("frames 1500");
-		Assert.Contains(Gui(), l => l.StartsWith("gui Label") && l.Contains(") 00:0"));
-		Assert.Equal(Color.red, panel.style.normal.textColor);
+		Assert.Contains(Gui(), l => l.StartsWith("gui Label") && l.Contains(") 00:0") && l.EndsWith(rojo));
 		Juego.Jugar("gamepad on;key Joystick1Button7;frames 2");
 		Assert.Contains("pulsaste start", Juego.Salida);
 		gui = Gui();

@@ -124,7 +124,7 @@ public class PeligrosTests
 		Assert.Equal(4, AManager.energia);
 
 		// Enemigo2 leaves an invisible robot alone, then shoots it within 10.
-		Juego.Poner(0, 2, 55);
+		Juego.Poner(9, 2, 126);
 		Juego.Jugar("frames 2");
 		Assert.True(AManager.player_invisible);
 		Juego.Poner(0, 2, 124);
@@ -180,6 +180,11 @@ public class PeligrosTests
 		piedras[0].transform.position = AManager.player.transform.position + Vector3.forward;
 		Juego.Jugar("frames 1");
 		Assert.Equal(3, AManager.energia);
+		// Walking into the fire costs energy too.
+		Juego.Jugar("frames 30");
+		Juego.Poner(0, 2, 110);
+		Juego.Jugar("frames 1");
+		Assert.Equal(2, AManager.energia);
 		Juego.Poner(0, 2, 60);
 		Juego.Jugar("frames 120");
 		Assert.True(GameObject.FindGameObjectsWithTag("Piedra").Length <= 2);

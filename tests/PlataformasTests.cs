@@ -195,7 +195,7 @@ public class PlataformasTests
 	}
 
 	[Fact]
-	public void Nave_lee_el_joystick_en_el_dispositivo_y_los_ejes_con_mando()
+	public void Nave_lee_el_joystick_en_el_dispositivo_y_los_ejes_con_mando_y_su_laser_rompe_enemigos()
 	{
 		Transform nave = Embarcar(RuntimePlatform.Android, Boton2);
 		Vector3 antes = nave.position;
@@ -209,6 +209,14 @@ public class PlataformasTests
 		antes = nave.position;
 		Juego.Jugar("axis Vertical 1;axis Horizontal 1;frames 5");
 		Assert.True(nave.position.z > antes.z + 2 && nave.position.x > antes.x + 2);
+		Juego.SinExcepciones();
+
+		// Flown right over the enemy beside it, its laser breaks it.
+		nave = Embarcar(RuntimePlatform.Android, Boton2);
+		GameObject enemigo = GameObject.FindGameObjectsWithTag("Enemigo1").Single(e => e.transform.position.z > 200);
+		Juego.Jugar("touch 0 300 576;frames 40;release 0;frames 2");
+		Assert.False(enemigo);
+		Assert.Equal(1, Sonidos("NearExplosionA"));
 		Juego.SinExcepciones();
 	}
 }
