@@ -119,7 +119,7 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public bool loop = true;
 		// While it plays, the object of each collider that comes within its bounds (a unit cube at
-		// the transform, scaled by its world scale) gets OnParticleCollision once.
+		// the transform, scaled by its world scale) gets OnParticleCollision once each time it comes in.
 		public bool sendCollisionMessages;
 		public float duration = 1;
 
