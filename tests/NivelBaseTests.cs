@@ -131,6 +131,27 @@ public class NivelBaseTests
 		Assert.True(AManager.tiene_llave);
 		Assert.True(GameObject.Find("Llave_texture").GetComponent<Renderer>().enabled);
 		Assert.Null(GameObject.Find("Candado_baul"));
+
+		// A box's spheres are all let go, though one is gone before its turn.
+		Esfera_caja[] antes = Engine.All<Esfera_caja>().ToArray();
+		Escenas.main.OnHitBox(GameObject.Find("Caja_sorpresa2").GetComponent<Collider>(), false, false);
+		Juego.Jugar("frames 1");
+		Esfera_caja[] nuevas = Engine.All<Esfera_caja>().Except(antes).ToArray();
+		Assert.Equal(5, nuevas.Length);
+		UnityEngine.Object.Destroy(nuevas[1].gameObject);
+		Juego.Jugar("frames 45");
+		Assert.Null(GameObject.Find("Caja_sorpresa2"));
+		Assert.DoesNotContain(nuevas, e => e && !e.tocada);
+
+		// Every point sphere inside a breaking box comes out, though each leaves the box as it goes.
+		Transform caja = GameObject.Find("Caja_sorpresa3").transform;
+		foreach (Action romper in new Action[] { () => Escenas.main.RomperCaja(caja, false), () => caja.GetComponent<Caja>().RomperCaja(caja) })
+		{
+			GameObject[] dentro = Enumerable.Range(0, 2).Select(i => (GameObject)UnityEngine.Object.Instantiate(AManager.esfera_punto_prefab)).ToArray();
+			foreach (GameObject e in dentro) { e.transform.parent = caja; e.SetActive(false); }
+			romper();
+			Assert.All(dentro, e => Assert.True(e.activeSelf && e.transform.parent == null));
+		}
 		Juego.SinExcepciones();
 	}
 
@@ -149,6 +170,14 @@ public class NivelBaseTests
 		Assert.False(En("Bola"));
 		Assert.Null(Robot.GetComponent<SphereCollider>());
 		Assert.Equal(2.7f, Robot.GetComponent<CapsuleCollider>().height);
+		// Button 1 also stands the rolled ball up, at its heading, with its centre of mass back.
+		Juego.Jugar("key Joystick1Button2;frames 2");
+		Robot.transform.rotation = Quaternion.Euler(30, 90, 0);
+		Juego.Jugar("key Joystick1Button1;frames 10");
+		Assert.False(En("Bola"));
+		Assert.Equal(90, Robot.transform.eulerAngles.y, 1);
+		Assert.Equal(0, Robot.transform.eulerAngles.x, 1);
+		Assert.Equal(Vector3.zero, Cuerpo.centerOfMass);
 
 		// The ball lane at x 6: walking into the accelerator turns the robot into a ball and pushes it.
 		Andar("Horizontal", 21);
@@ -160,6 +189,11 @@ public class NivelBaseTests
 		Juego.Jugar("frames 3");
 		Assert.True(Cuerpo.velocity.z > v + 4);
 		Assert.False(GameObject.Find("Rampa").GetComponent<Collider>().enabled);
+		// Off the ramp, still near it, its collider is back.
+		Juego.Poner(0, 2, 36);
+		Juego.Jugar("frames 2");
+		Assert.False(AManager.enRampa);
+		Assert.True(GameObject.Find("Rampa").GetComponent<Collider>().enabled);
 		Juego.SinExcepciones();
 	}
 
@@ -281,6 +315,11 @@ public class NivelBaseTests
 		Assert.Equal(-3, Robot.transform.position.z, 3);
 		Andar("Vertical", 10);
 		Assert.True(Robot.transform.position.z > -1);
+		// Once the level is complete, the held axis moves the robot no more.
+		AManager.nivel_completado = true;
+		float z = Robot.transform.position.z;
+		Andar("Vertical", 10);
+		Assert.Equal(z, Robot.transform.position.z, 3);
 		Juego.SinExcepciones();
 	}
 

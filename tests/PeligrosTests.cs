@@ -136,6 +136,12 @@ public class PeligrosTests
 		Assert.True(AManager.energia < 4);
 		Assert.True(Veces("sound: laser_sonido") > 0);
 		Assert.True(Pos("Enemigo2").z < 130);
+		// Once the robot is out of its sight and range, it shoots no more.
+		Juego.Poner(-10, 2, 40);
+		Juego.Jugar("frames 2");
+		int disparos = Veces("sound: laser_sonido");
+		Juego.Jugar("frames 60");
+		Assert.Equal(disparos, Veces("sound: laser_sonido"));
 		Juego.SinExcepciones();
 	}
 
@@ -176,6 +182,11 @@ public class PeligrosTests
 		Assert.Contains("sound: Sonido_fogarada", Juego.Salida);
 		Juego.Jugar("frames 95");
 		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Piedra").Length);
+		// A stone rolling on, over 50 from its ramp, is not lifted.
+		GameObject lejos = GameObject.FindGameObjectsWithTag("Piedra").First(p => p != piedras[0]);
+		lejos.transform.position = new Vector3(0, 17, 160);
+		Juego.Jugar("frames 3");
+		Assert.Equal(17, lejos.transform.position.y);
 		// A stone rolling into the robot (the stand-in moves nothing) costs energy.
 		piedras[0].transform.position = AManager.player.transform.position + Vector3.forward;
 		Juego.Jugar("frames 1");

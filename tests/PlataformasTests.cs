@@ -44,6 +44,12 @@ public class PlataformasTests
 		Transform visible = GameObject.Find("Plataforma_visible").transform;
 		Transform inestable = GameObject.Find("Plataforma_inestable").transform;
 		Transform trozo = GameObject.Find("Suelo_autodestruible").transform.GetChild(4 + 9 * 2);
+		// Near the self-destroying floor its pieces show; away again, every piece is hidden.
+		Llevar(0, 158);
+		Juego.Jugar("frames 2");
+		Llevar(0, 130);
+		Juego.Jugar("frames 2");
+		Assert.All(trozo.parent.Cast<Transform>(), t => Assert.False(t.GetComponent<Renderer>().enabled));
 
 		Llevar(0, 154);
 		Juego.Jugar("axis Vertical 1;frames 8");
@@ -117,6 +123,11 @@ public class PlataformasTests
 		Juego.Jugar("frames 5");
 		Puerta puerta1 = GameObject.Find("Puerta1").GetComponent<Puerta>();
 		Puerta puerta2 = GameObject.Find("Puerta2").GetComponent<Puerta>();
+		Llevar(-9, 147);
+		Juego.Jugar("frames 50");
+		// Puerta1, shut, leaves Puerta2's sliding sound alone: it starts as the door does and once
+		// more after the button stops it.
+		Assert.Equal(2, Sonidos("sonido_abriendo_puerta"));
 		foreach (float x in new[] { 0f, -9f })
 		{
 			Llevar(x, 147);

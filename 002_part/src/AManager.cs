@@ -430,7 +430,7 @@ public partial class AManager : MonoBehaviour
         int i;
         for (i = 0; i < components.Length; i++)
         {
-            if (((((AudioSource) components[i]).clip).name == name))
+            if (((AudioSource) components[i]).clip && ((((AudioSource) components[i]).clip).name == name))
             {
                 return ((AudioSource) components[i]);
             }

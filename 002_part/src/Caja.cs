@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Boo.Lang.Runtime;
 using UnityEngine;
@@ -238,15 +239,14 @@ public class Caja : MonoBehaviour
 		{
 			esfera_caja = (Esfera_caja)((Transform)esferas_creadas[indice].transform).GetComponent(typeof(Esfera_caja));
 			esfera_caja.SetTocada(true);
-			// indice only advances for live spheres, so after a missing one it stays put and later
-			// calls keep counting it as missing.
-			indice++;
 			n_esferas_tocadas++;
 		}
 		else
 		{
 			n_esferas_tocadas++;
 		}
+		// indice advances past a missing sphere too, so the next call looks at the next one.
+		indice++;
 		if (n_esferas_tocadas == cantidad_esferas)
 		{
 			esfera_caja = null;
@@ -265,8 +265,9 @@ public class Caja : MonoBehaviour
 		((Transform)caja).GetComponent<Rigidbody>().isKinematic = true;
 		Transform current;
 		// Shows the hidden children of the box; physics pieces ignore the player, and point
-		// spheres are unparented and made collectable.
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Transform)caja).transform);
+		// spheres are unparented and made collectable. The children are listed first, so
+		// unparenting one skips none.
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Transform)caja).transform.Cast<Transform>().ToList());
 		while (enumerator.MoveNext())
 		{
 			object obj = enumerator.Current;

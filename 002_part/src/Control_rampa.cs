@@ -12,8 +12,8 @@ public class Control_rampa : MonoBehaviour
 	{
 		if ((bool)AManager.player)
 		{
-			// Within 20 units the ramp collider turns off only while the player is on the ramp;
-			// farther away it is always restored.
+			// Within 20 units the ramp collider is off only while the player is on the ramp;
+			// otherwise it is restored.
 			if (!(Vector3.Distance(AManager.player.transform.position, transform.position) >= 20))
 			{
 				Debug.Log("DESACTIVO CHOQUE");
@@ -21,6 +21,10 @@ public class Control_rampa : MonoBehaviour
 				{
 					Debug.Log("DESACTIVO CHOQUE");
 					((Transform)((Transform)transform)).GetComponent<Collider>().enabled = false;
+				}
+				else
+				{
+					((Transform)((Transform)transform)).GetComponent<Collider>().enabled = true;
 				}
 			}
 			else

@@ -148,7 +148,7 @@ public class Elevador : MonoBehaviour
 					{
 						player_arriba = true;
 						Debug.Log("Player arriba ");
-						if (!transform.parent.name.StartsWith("Puerta_fin_nivel"))
+						if (transform.parent && !transform.parent.name.StartsWith("Puerta_fin_nivel"))
 						{
 							AManager.cinematica = false;
 							AManager.player.GetComponent<Rigidbody>().useGravity = true;
@@ -227,7 +227,7 @@ public class Elevador : MonoBehaviour
 			{
 				if (transform.parent.name.StartsWith("Puerta_fin_nivel"))
 				{
-					if (Application.loadedLevel >= Application.levelCount + 1)
+					if (Application.loadedLevel >= Application.levelCount - 2)
 					{
 						Application.LoadLevel(0);
 					}

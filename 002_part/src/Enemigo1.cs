@@ -104,13 +104,13 @@ public class Enemigo1 : MonoBehaviour
 				}
 			}
 		}
-		// Physics comes back only after the enemy has fully risen. Chasing starts the frame after
-		// that.
+		// Physics comes back only after the enemy has risen to within 0.01 of its height, which the
+		// slerp's tail would never quite reach. Chasing starts the frame after that.
 		if (!levantado)
 		{
 			if (levantarse)
 			{
-				if (transform.position.y < altura_final)
+				if (transform.position.y < altura_final - 0.01f)
 				{
 					Debug.Log(RuntimeServices.op_Addition("levantarse ",altura_final));
 					transform.position = Vector3.Slerp(transform.position,new Vector3(transform.position.x,altura_final,transform.position.z),Time.deltaTime * 20);

@@ -43,6 +43,8 @@ public class Enemigo2 : MonoBehaviour
 	public virtual void  Update()
 	{
 		GetComponent<Rigidbody>().freezeRotation = true;
+		// Measured again below only while seen and within 50 units; otherwise Shoot fires no more.
+		distancia = 0;
 		if (GetComponent<Renderer>().isVisible)
 		{
 			if (AManager.player)
@@ -82,8 +84,8 @@ public class Enemigo2 : MonoBehaviour
 	
 	public virtual void  Shoot()
 	{
-		// distancia stays 0 until Update has measured it, so no shot is fired before the first
-		// measurement.
+		// distancia is 0 unless this frame's Update measured it, so no shot is fired at a player out
+		// of sight or beyond 50 units.
 		if (distancia != 0)
 		{
 			if (AManager.player_invisible || distancia > dist_disparo)

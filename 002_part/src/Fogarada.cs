@@ -36,7 +36,7 @@ public class Fogarada : MonoBehaviour {
 	}
 
 	public void PlayParticleDelayed(){
-			if(particle.isStopped)
+			if(particle.isPlaying)
 				sonido_fogarada.Play();
 		
 	}

@@ -749,7 +749,8 @@ public class Main : MonoBehaviour {
 		}
 		caja.GetComponent<Renderer>().enabled = false;
 		caja.GetComponent<Rigidbody>().isKinematic = true;
-		foreach (Transform hijo in caja.transform) {
+		// The children are listed first, so unparenting a point sphere skips none.
+		foreach (Transform hijo in caja.transform.Cast<Transform>().ToList()) {
 			// When a sphere breaks the box, its contents are destroyed instead of being released.
 			if (esfera) {
 				DestroyObject(hijo.gameObject);
@@ -1044,6 +1045,9 @@ public class Main : MonoBehaviour {
 				capsulCenter.y = 0.1f;
 				capsula.center = capsulCenter;
 				Destroy((SphereCollider)player.transform.GetComponent(typeof(SphereCollider)));
+				// As in ConvertirABola(false): upright at the current heading, centre of mass back.
+				rest_rot = Quaternion.Euler(new Vector3(0, player.transform.rotation.eulerAngles.y, 0));
+				player.GetComponent<Rigidbody>().centerOfMass = new Vector3(0, 0, 0);
 				restaurar_rot = true;
 				capsula = null;
 			}
@@ -1260,14 +1264,14 @@ public class Main : MonoBehaviour {
 		return seg;
 	}
 	public void AddSeg(int cant) {
-		// Overflow subtracts 59, not 60. For example, 50 + 15 gives 1 minute and 6 seconds.
-		if (seg == 59) {
-			seg = cant;
+		// Overflow subtracts 60. For example, 50 + 15 gives 1 minute and 5 seconds.
+		if (seg + cant == 60) {
+			seg = 0;
 			min++;
-		} else if (seg + cant < 59) {
+		} else if (seg + cant < 60) {
 			seg += cant;
 		} else {
-			seg = (seg + cant) - 59;
+			seg = (seg + cant) - 60;
 			min++;
 		}
 		string seconds = string.Empty + ((min <= 9) ? ("0" + min) : ("" + min)) + ":" + ((seg <= 9) ? ("0" + seg) : ("" + seg));
@@ -1295,9 +1299,9 @@ public class Main : MonoBehaviour {
 	public AudioSource GetAudioSourceByName(GameObject obj, string name) {
 		Component[] components = obj.GetComponents(typeof(AudioSource));
 		foreach (AudioSource audio in components) {
-			// Every AudioSource on the object must have a clip, or this throws. This returns the
-			// first one whose clip name matches, or null.
-			if (audio.clip.name == name)
+			// A source with no clip is skipped. This returns the first one whose clip name matches,
+			// or null.
+			if (audio.clip && audio.clip.name == name)
 				return audio;
 		}
 		return null;

@@ -256,7 +256,7 @@ SPRITES DE LOS BOTONES")]
 	public virtual float GetScaledWidth(float original_w, float original_h, float current_h)
 	{
 		float m_result_aspect = original_w/original_h;
-		return current_h/m_result_aspect;
+		return current_h*m_result_aspect;
 	}
 	
 	public virtual void Main ()

@@ -28,9 +28,9 @@ public class Piedra : MonoBehaviour
 		//se añade una fuerza en el eje z
 		this.GetComponent<Rigidbody>().AddForce(Vector3.back * speed);
 		
-		// A stone that has lost its forward speed and is over 50 units from its ramp is lifted 10
-		// units per second.
-		if(!(this.GetComponent<Rigidbody>().velocity.z >= 1) && !(Vector3.Distance(this.rampa_padre.transform.position, this.transform.position) <= 50))
+		// A stone that has lost its speed along z (it rolls toward -z) and is over 50 units from its
+		// ramp is lifted 10 units per second.
+		if(!(Mathf.Abs(this.GetComponent<Rigidbody>().velocity.z) >= 1) && !(Vector3.Distance(this.rampa_padre.transform.position, this.transform.position) <= 50))
 			this.transform.position 
 					= new Vector3(this.transform.position.x, this.transform.position.y + 10 * Time.deltaTime, this.transform.position.z);
 

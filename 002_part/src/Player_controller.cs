@@ -56,9 +56,12 @@ public class Player_controller : MonoBehaviour
 		{
 			bool joystick_detected = ((Array)Input.GetJoystickNames()).Length > 0;
 			// The on-screen joystick is read only on device with no physical joystick; editor or a
-			// connected pad uses the input axes.
-			x = (!(AManager.TestingInEditor() || joystick_detected)) ? joystick.position.x : Input.GetAxis("Horizontal");
-			y = (!(AManager.TestingInEditor() || joystick_detected)) ? joystick.position.y : Input.GetAxis("Vertical");
+			// connected pad uses the input axes. After the level ends the input stays zeroed.
+			if (!(AManager.nivel_completado || AManager.game_over))
+			{
+				x = (!(AManager.TestingInEditor() || joystick_detected)) ? joystick.position.x : Input.GetAxis("Horizontal");
+				y = (!(AManager.TestingInEditor() || joystick_detected)) ? joystick.position.y : Input.GetAxis("Vertical");
+			}
 			Vector3 velocity = default(Vector3);
 			velocity += ((Component)((Component)Camera.main).GetComponent<Camera>()).transform.right * x * Time.deltaTime * 10;
 			velocity += ((Component)((Component)Camera.main).GetComponent<Camera>()).transform.forward * y * Time.deltaTime * 10;

@@ -188,7 +188,8 @@ public class Puerta : MonoBehaviour
 					return;
 				}
 			}
-			if (script_main.GetMovingDoor().isPlaying)
+			// Only a door halted while moving stops the shared sound; an idle one leaves it to others.
+			if (!cierre_reproducido && script_main.GetMovingDoor().isPlaying)
 			{
 				script_main.GetMovingDoor().Stop();
 			}

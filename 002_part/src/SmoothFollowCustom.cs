@@ -323,9 +323,8 @@ public class SmoothFollowCustom : MonoBehaviour  {
 				if(limitYrotation){
 						//se limita la rotación en Y para que la cámara sólo rote en Y
 						var rotation = transform.rotation;
-						// Only the y component of the quaternion is slerped toward zero yaw and
-						// written back into the existing rotation.
-						rotation.y = Quaternion.Slerp(transform.rotation , Quaternion.Euler(transform.rotation.x , 0 , transform.rotation.z) , Time.deltaTime * 5).y;
+						// The yaw is slerped toward zero, keeping the pitch and roll.
+						rotation = Quaternion.Slerp(transform.rotation , Quaternion.Euler(transform.eulerAngles.x , 0 , transform.eulerAngles.z) , Time.deltaTime * 5);
 						transform.rotation = rotation;
 						transform.position = Vector3.Slerp(transform.position, position - Vector3.forward * smooth_distance , 5 * Time.deltaTime);
 				}else{

@@ -48,7 +48,8 @@ public class Suelo_autodestruible : MonoBehaviour  {
 	
 	/// <summary>
 	/// Each child has to have a Collider and a Renderer; the Rigidbody is optional. The current
-	/// collider state is checked first so each switch happens once.
+	/// collider state is checked first so each switch happens once; turning off always hides the
+	/// piece, whose renderer may be on with its collider off.
 	/// </summary>
 	public void EnableDisableCollider(bool activar , Transform child){
 		if(activar){
@@ -59,8 +60,8 @@ public class Suelo_autodestruible : MonoBehaviour  {
 				child.transform.GetComponent<Collider>().enabled = true;
 			}
 		}else{
+			child.GetComponent<Renderer>().enabled = false;
 			if(child.transform.GetComponent<Collider>().enabled){
-				child.GetComponent<Renderer>().enabled = false;
 			
 				if(child.GetComponent<Rigidbody>()) child.transform.GetComponent<Rigidbody>().detectCollisions = false;
 				child.transform.GetComponent<Collider>().enabled = false;
