@@ -96,7 +96,7 @@ public static partial class Escenas
 
 	static TextAsset Strings()
 	{
-		return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "001_DCM", "src", "strings.xml"))) { name = "strings" };
+		return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "src", "strings.xml"))) { name = "strings" };
 	}
 
 	// ---- what the menu and the levels share ----
