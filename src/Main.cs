@@ -156,7 +156,6 @@ public class Main : MonoBehaviour {
 		// Other scripts reach the player through AManager.player, so it must be set before any of
 		// their Start methods run.
 		AManager.player = player;
-		capsula = null;
 	}
 	public void  Start() {
 		// A scene object named "AdmobUniversal" must exist, or Find returns null and SetActive
@@ -192,7 +191,6 @@ public class Main : MonoBehaviour {
 				script_nave = (Nave)nave.transform.GetComponent("Nave");
 			}
 			luz_super_robot = player.transform.Find("Luz_super_robot").gameObject;
-			string seconds = string.Empty + ((min <= 9) ? ("0" + min) : ("" + min)) + ":" + ((seg <= 9) ? ("0" + seg) : ("" + seg));
 			// This is the screen x where the slid-in score panel rests: the panel's on-screen
 			// width minus 5% of the screen width.
 			pos_x_showing_panel_score = ToScreenSize(panel_score.GetComponent<Renderer>().bounds, panel_camara.GetComponent<Camera>()).x - 0.05f * Screen.width;
@@ -224,9 +222,7 @@ public class Main : MonoBehaviour {
 			if (tmp_go) {
 				TextMesh txt_nave = (TextMesh)tmp_go.GetComponent(typeof(TextMesh));
 				txt_nave.text = XmlLector.GetString("enter_ship", "Left button to pilot the ship");
-				txt_nave = null;
 			}
-			tmp_go = null;
 			if (objeto_mensaje_invisibilidad) {
 				objeto_mensaje_invisibilidad.text = XmlLector.GetString("tuto_invisibility", "This makes \n you invisible");
 				objeto_mensaje_invisibilidad = null;
@@ -239,7 +235,6 @@ public class Main : MonoBehaviour {
 			for (; j < k; j++)
 				if (cajas[j].transform.name.StartsWith("Caja_sorpresa"))
 					AManager.cajas_nivel_totales++;
-			cajas = null;
 			// Capsules of life and energy spheres are counted together as one health total for the
 			// level.
 			objetos_salud_nivel_total += GameObject.FindGameObjectsWithTag("Capsula_vida").Length;
@@ -422,17 +417,13 @@ public class Main : MonoBehaviour {
 								Enemigo1 enemy = (Enemigo1)hits[j].transform.GetComponent(typeof(Enemigo1));
 								// An enemy can only be marked as hit while it is up.
 								if (enemy.IsUp()) {
-									Objeto objeto = null;
-									objeto = (Objeto)hits[j].transform.GetComponent(typeof(Objeto));
+									Objeto objeto = (Objeto)hits[j].transform.GetComponent(typeof(Objeto));
 									objeto.SetTocada(true);
-									objeto = null;
 								}
-								enemy = null;
 							} else if (hits[j].transform.tag == "Baul" && hits[j].transform.childCount > 0) {
 								BoxCollider col = (BoxCollider)hits[j].transform.GetComponent(typeof(BoxCollider));
 								col.center = new Vector3(0, 0.5f, -0.3f);
 								col.size = new Vector3(2.3f, 2, 1.6f);
-								col = null;
 								// The chest opens only if its first child is not the padlock: the
 								// break ends the loop at the padlock before SetBool runs.
 								foreach (Transform hijo in hits[j].transform) {
@@ -447,7 +438,6 @@ public class Main : MonoBehaviour {
 											AudioSource.PlayClipAtPoint(abriendo_baul, hits[j].transform.position);
 											objeto.SetTocada(true);
 										}
-										objeto = null;
 										break;
 									}
 									hits[j].GetComponent<Animator>().SetBool("Abrir", true);
@@ -455,7 +445,6 @@ public class Main : MonoBehaviour {
 							}
 						}
 					}
-					hits = null;
 					// The sounds play once after the loop, not once per box, and only if at least
 					// one box of that kind was hit.
 					if (en_caja_sorpresa)
@@ -602,7 +591,6 @@ public class Main : MonoBehaviour {
 	public void OnOffFollow(bool result) {
 		SmoothFollowCustom follow = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent("SmoothFollowCustom");
 		follow.enabled = result;
-		follow = null;
 	}
 	public void OffPlayerBlow() {
 		AManager.golpe = false;
@@ -613,8 +601,7 @@ public class Main : MonoBehaviour {
 			QuitarEnergia();
 		} else {
 			hit.GetComponent<Collider>().enabled = false;
-			Caja caja = null;
-			caja = (Caja)hit.transform.GetComponent(typeof(Caja));
+			Caja caja = (Caja)hit.transform.GetComponent(typeof(Caja));
 			// GetDestruir guards against showing the panel twice for the same box; the box is
 			// still broken either way.
 			if (!caja.GetDestruir()) {
@@ -624,7 +611,6 @@ public class Main : MonoBehaviour {
 						MostrarPanelScoreDelay();
 				}
 			}
-			caja = null;
 			// This assumes every box other than a bomb box carries a Caja component; without one,
 			// the access above throws.
 			RomperCaja(hit.transform, esfera);
@@ -648,7 +634,6 @@ public class Main : MonoBehaviour {
 			}
 			AManager.seg = seg;
 			AManager.min = min;
-			string seconds = string.Empty + ((min <= 9) ? ("0" + min) : ("" + min)) + ":" + ((seg <= 9) ? ("0" + seg) : ("" + seg));
 			tiempo_sumado++;
 		} else {
 			AManager.sumando_reloj = false;
@@ -656,7 +641,6 @@ public class Main : MonoBehaviour {
 		}
 	}
 	public void CountDown() {
-		string seconds;
 		if (!AManager.game_over && !AManager.nivel_completado && !AManager.sumando_reloj) {
 			// Seconds may drop to -1 only while minutes remain; at 0:00 they stay at 0. For
 			// example, 1:00 becomes 0:59.
@@ -670,7 +654,6 @@ public class Main : MonoBehaviour {
 					seg = 0;
 			AManager.seg = seg;
 			AManager.min = min;
-			seconds = string.Empty + ((min <= 9) ? ("0" + min) : ("" + min)) + ":" + ((seg <= 9) ? ("0" + seg) : ("" + seg));
 		}
 		// At 0:00 the countdown stops and every "Reloj" object is removed. Nothing is added back
 		// if time is restored later.
@@ -681,7 +664,6 @@ public class Main : MonoBehaviour {
 			int k = relojes.Length;
 			for (; j < k; j++)
 				DestroyObject(relojes[j].gameObject);
-			relojes = null;
 		}
 	}
 	public void MostrarPanelScoreDelay() {
@@ -734,11 +716,8 @@ public class Main : MonoBehaviour {
 					Transform candado = AManager.GetChildByTag(puerta.transform, "Candado");
 					if (candado)
 						DestroyObject(candado.gameObject);
-					candado = null;
-					_puerta = null;
 				}
 		}
-		total_puertas = null;
 	}
 	public void RomperCaja(Transform caja, bool esfera) {
 		// A box leaving a roulette is detached and scaled to 2 units, so it keeps its size away
@@ -975,7 +954,6 @@ public class Main : MonoBehaviour {
 		if (!AManager.cargando_nivel && !AManager.cargando && !mostrar_dialogo_salir) {
 			sizeButtons = Screen.width / 13;
 			margenButton = Screen.width / 70;
-			float offset = Screen.width / 3;
 			// Four buttons in a diamond at the bottom right, each a 13th of the screen width: 0 at
 			// the bottom, 1 on the right, 2 on the left, 3 at the top.
 			rects_buttons[0] = new Rect(Screen.width - sizeButtons * 2 - margenButton, Screen.height - sizeButtons - margenButton, sizeButtons, sizeButtons);
@@ -1049,7 +1027,6 @@ public class Main : MonoBehaviour {
 				rest_rot = Quaternion.Euler(new Vector3(0, player.transform.rotation.eulerAngles.y, 0));
 				player.GetComponent<Rigidbody>().centerOfMass = new Vector3(0, 0, 0);
 				restaurar_rot = true;
-				capsula = null;
 			}
 		} else if (!AManager.cinematica) {
 			if (AManager.isGrounded)
@@ -1111,7 +1088,6 @@ public class Main : MonoBehaviour {
 					sphereCollider.center = coll;
 					coll.z = 0.35f;
 					sphereCollider.center = coll;
-					sphereCollider = null;
 					Destroy((CapsuleCollider)player.transform.GetComponent(typeof(CapsuleCollider)));
 					player.GetComponent<Rigidbody>().centerOfMass = new Vector3(0, -0.1f, 0.35f);
 					Debug.Log("me convierto a bola");
@@ -1124,7 +1100,6 @@ public class Main : MonoBehaviour {
 				var coll = capsula.center;
 				coll.y = 0.1f;
 				capsula.center = coll;
-				capsula = null;
 				Destroy((SphereCollider)player.transform.GetComponent(typeof(SphereCollider)));
 				rest_rot = Quaternion.Euler(new Vector3(0, player.transform.rotation.eulerAngles.y, 0));
 				// When the player has a parent, it is lifted 1 unit, so the taller capsule does
@@ -1274,7 +1249,6 @@ public class Main : MonoBehaviour {
 			seg = (seg + cant) - 60;
 			min++;
 		}
-		string seconds = string.Empty + ((min <= 9) ? ("0" + min) : ("" + min)) + ":" + ((seg <= 9) ? ("0" + seg) : ("" + seg));
 	}
 	public void RestaurarSueloAutodestruible(GameObject plataforma) {
 		// Only platforms in the list are rebuilt, so each one is replaced once, and the new copy
