@@ -172,9 +172,8 @@ public class Main : MonoBehaviour {
 		if (Application.loadedLevelName.StartsWith("Level")) {
 			AManager.seg = seg;
 			AManager.min = min;
-			float panel_score_height_offset = 4.5f;
 			var panelScorePos = panel_score.transform.position;
-			panelScorePos.y = panel_score_height_offset;
+			panelScorePos.y = 4.5f;
 			panel_score.transform.position = panelScorePos;
 			string n = string.Empty + Application.loadedLevelName;
 			// Level scenes are named "Level" plus one or two digits; the digits start at index 5.
@@ -264,9 +263,8 @@ public class Main : MonoBehaviour {
 		botones_pulsados = new bool[4];
 		// Gravity is set to -50 for every scene. This change is global to physics and stays in
 		// force after the scene changes.
-		int grav = -50;
 		Vector3 gravity_ = Physics.gravity;
-		gravity_.y = grav;
+		gravity_.y = -50;
 		Physics.gravity = gravity_;
 		AManager.esfera_punto_prefab = esfera_punto_prefab;
 		esfera_punto_prefab = null;
@@ -274,10 +272,9 @@ public class Main : MonoBehaviour {
 		numeros_bomba = null;
 		rects_buttons = new Rect[4];
 		animator = (Animator)player.GetComponent(typeof(Animator));
-		float alpha_joystick = 0.25f;
 		Color color_joystick = ((GUITexture)joystick.GetComponent(typeof(GUITexture))).color;
 		// The on-screen joystick is drawn at a quarter alpha.
-		alpha_joystick = color_joystick.a = alpha_joystick;
+		color_joystick.a = 0.25f;
 		((GUITexture)joystick.GetComponent(typeof(GUITexture))).color = color_joystick;
 		testingInEditor = AManager.TestingInEditor();
 		AManager.nivel_cargado = true;
@@ -805,10 +802,8 @@ public class Main : MonoBehaviour {
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fondo_negro);
 		}
 		GUI.skin = dialog_skin;
-		int altura;
-		int alfa_ = altura = 1;
 		Color cl_ = GUI.color;
-		GUI.color = new Color(cl_.r, cl_.g, cl_.b, alfa_);
+		GUI.color = new Color(cl_.r, cl_.g, cl_.b, 1);
 
 		GUI.skin.label.font = font;
 		GUI.skin.label.fontSize = Screen.height / 12;
@@ -962,14 +957,12 @@ public class Main : MonoBehaviour {
 			rects_buttons[3] = new Rect(Screen.width - sizeButtons * 2 - margenButton, Screen.height - sizeButtons * 3 - margenButton, sizeButtons, sizeButtons);
 			for (var i = 0; i < 4; i++) {
 				if (botones_pulsados[i]) {
-					int alfa = 1;
 					Color cl = GUI.color;
-					GUI.color = new Color(cl.r, cl.g, cl.b, alfa);
+					GUI.color = new Color(cl.r, cl.g, cl.b, 1);
 					GUI.DrawTexture(rects_buttons[i], !(botones_pulsados[i]) ? texturas_botones_off[i] : texturas_botones_on[i]);
 				} else {
-					float alfa = 0.5f;
 					Color cl = GUI.color;
-					GUI.color = new Color(cl.r, cl.g, cl.b, alfa);
+					GUI.color = new Color(cl.r, cl.g, cl.b, 0.5f);
 					GUI.DrawTexture(rects_buttons[i], !(botones_pulsados[i]) ? texturas_botones_off[i] : texturas_botones_on[i]);
 				}
 			}
