@@ -1073,7 +1073,7 @@ public class Main : MonoBehaviour {
 				animator.SetBool("Golpe_giro", false);
 				// A second sphere collider is not added. Its centre ends at (0, -0.1, 0.35), the
 				// same as the centre of mass.
-				if (!(bool)player.transform.gameObject.GetComponent(typeof(SphereCollider))) {
+				if (!player.transform.gameObject.GetComponent(typeof(SphereCollider))) {
 					SphereCollider sphereCollider = (SphereCollider)player.transform.gameObject.AddComponent(typeof(SphereCollider));
 					sphereCollider.radius = 0.6f;
 					var coll = sphereCollider.center;
@@ -1087,7 +1087,7 @@ public class Main : MonoBehaviour {
 				}
 			}
 		} else
-			if (!(bool)player.transform.gameObject.GetComponent(typeof(CapsuleCollider))) {
+			if (!player.transform.gameObject.GetComponent(typeof(CapsuleCollider))) {
 				CapsuleCollider capsula = (CapsuleCollider)player.transform.gameObject.AddComponent(typeof(CapsuleCollider));
 				capsula.height = 2.7f;
 				var coll = capsula.center;
