@@ -869,7 +869,7 @@ public class Main : MonoBehaviour {
 		}
 		if (AManager.nivel_completado) {
 			// Level 10 offers no next button.
-			if (!(current_level >= 10)) {
+			if (!(current_level >= AManager.lastLevel)) {
 				if (GUI.Button(new Rect(centro_dialogo + size_button_x / 2, altura_dialogo + size_button_y * 1.8f, size_button_x, size_button_y), siguiente_icon)) {
 					AManager.ResetVars();
 					AManager.nivel_cargado = false;
@@ -981,7 +981,7 @@ public class Main : MonoBehaviour {
 				if (player.GetComponent<Rigidbody>()) {
 						// Jumping needs the player grounded and not in ball mode; the impulse is
 						// 120 upward.
-						player.GetComponent<Rigidbody>().AddForce(Vector3.up * 120f, ForceMode.Impulse);
+						player.GetComponent<Rigidbody>().AddForce(Vector3.up * AManager.jumpSpeed, ForceMode.Impulse);
 	Debug.Log("in saltar hereeee eee");
 				}
 				// The spin animation is not cut short by a jump.
