@@ -430,8 +430,8 @@ public class Main : MonoBehaviour {
 										// The key is spawned only once per padlock; SetTocada
 										// marks the padlock so later frames skip it.
 										if (objeto && !objeto.GetTocada()) {
-											GameObject new_candado = ((GameObject)Instantiate(llave_prefab, hits[j].transform.position, llave_prefab.transform.rotation));
-											new_candado.transform.parent = hits[j].transform;
+											GameObject llave = (GameObject)Instantiate(llave_prefab, hits[j].transform.position, llave_prefab.transform.rotation);
+											llave.transform.parent = hits[j].transform;
 											AudioSource.PlayClipAtPoint(abriendo_baul, hits[j].transform.position);
 											objeto.SetTocada(true);
 										}
