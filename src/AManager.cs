@@ -216,29 +216,28 @@ public partial class AManager : MonoBehaviour
     /// </summary>
     public static bool TestingInEditor()
     {
-        bool flag1;
-        flag1 = ((bool) (Application.platform).Equals(RuntimePlatform.OSXEditor));
-        if (!flag1)
+        bool es_editor = Application.platform.Equals(RuntimePlatform.OSXEditor);
+        if (!es_editor)
         {
-            flag1 = ((bool) (Application.platform).Equals(RuntimePlatform.WindowsEditor));
+            es_editor = Application.platform.Equals(RuntimePlatform.WindowsEditor);
         }
 
-        return flag1;
+        return es_editor;
     }
 
     public static bool IsIPhone()
     {
-        return ((bool) (Application.platform).Equals(RuntimePlatform.IPhonePlayer));
+        return Application.platform.Equals(RuntimePlatform.IPhonePlayer);
     }
 
     public static bool IsWp8()
     {
-        return ((bool) (Application.platform).Equals(RuntimePlatform.WP8Player));
+        return Application.platform.Equals(RuntimePlatform.WP8Player);
     }
 
     public static bool IsAndroid()
     {
-        return ((bool) (Application.platform).Equals(RuntimePlatform.Android));
+        return Application.platform.Equals(RuntimePlatform.Android);
     }
 
     /// <summary>
@@ -246,19 +245,18 @@ public partial class AManager : MonoBehaviour
     /// </summary>
     public static bool IsMobile()
     {
-        bool flag1;
-        flag1 = IsIPhone();
-        if (!flag1)
+        bool es_movil = IsIPhone();
+        if (!es_movil)
         {
-            flag1 = IsWp8();
+            es_movil = IsWp8();
         }
 
-        if (!flag1)
+        if (!es_movil)
         {
-            flag1 = IsAndroid();
+            es_movil = IsAndroid();
         }
 
-        return flag1;
+        return es_movil;
     }
 
     /// <summary>
@@ -278,7 +276,7 @@ public partial class AManager : MonoBehaviour
             reloj = GameObject.Find("Reloj");
             if (reloj)
             {
-                ((GUIText) reloj.GetComponent<GUIText>()).enabled = false;
+                reloj.GetComponent<GUIText>().enabled = false;
             }
 
         }
@@ -307,7 +305,7 @@ public partial class AManager : MonoBehaviour
             reloj = GameObject.Find("Reloj");
             if (reloj)
             {
-                ((GUIText) reloj.GetComponent<GUIText>()).enabled = false;
+                reloj.GetComponent<GUIText>().enabled = false;
             }
 
         }
@@ -391,8 +389,7 @@ public partial class AManager : MonoBehaviour
     {
         foreach (Renderer asignable in objeto.GetComponentsInChildren(typeof (Renderer)))
         {
-            Renderer renderer;
-            renderer = ((Renderer) (asignable).GetComponent<Renderer>());
+            Renderer renderer = asignable.GetComponent<Renderer>();
             return renderer;
         }
 
@@ -408,7 +405,7 @@ public partial class AManager : MonoBehaviour
     {
         Renderer renderer;
         renderer = GetRenderer(obj.transform.gameObject);
-        return (bool) plataforma.GetComponent<Renderer>() && (UnityEngine.Object) (plataforma.GetComponent<Renderer>()) != (UnityEngine.Object) null && (UnityEngine.Object) renderer != (UnityEngine.Object) null && (renderer.bounds.max.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x && renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x || renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x && renderer.bounds.min.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x) && (renderer.bounds.max.z > plataforma.GetComponent<Renderer>().bounds.min.z && renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z || renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z && renderer.bounds.min.z > plataforma.GetComponent<Renderer>().bounds.min.z) && renderer.bounds.min.y <= plataforma.GetComponent<Renderer>().bounds.max.y + margen_y && renderer.bounds.min.y >= plataforma.GetComponent<Renderer>().bounds.max.y - margen_y;
+        return plataforma.GetComponent<Renderer>() && plataforma.GetComponent<Renderer>() != null && renderer != null && (renderer.bounds.max.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x && renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x || renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x && renderer.bounds.min.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x) && (renderer.bounds.max.z > plataforma.GetComponent<Renderer>().bounds.min.z && renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z || renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z && renderer.bounds.min.z > plataforma.GetComponent<Renderer>().bounds.min.z) && renderer.bounds.min.y <= plataforma.GetComponent<Renderer>().bounds.max.y + margen_y && renderer.bounds.min.y >= plataforma.GetComponent<Renderer>().bounds.max.y - margen_y;
     }
 
     /// <summary>
@@ -443,7 +440,7 @@ public partial class AManager : MonoBehaviour
     {
         // If no AManager is in the scene, instance stays null and only a log line is written.
         instance = ((AManager) UnityEngine.Object.FindObjectOfType(typeof (AManager)));
-        if ((UnityEngine.Object) instance == (UnityEngine.Object) null)
+        if (instance == null)
         {
             Debug.Log("Could not locate an AManager object. \n" + "You have to have exactly one AManager in the scene.");
         }
