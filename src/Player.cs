@@ -12,8 +12,8 @@ public class Player : MonoBehaviour
     public static string GAME_PREFS_STARS_SCENE = "Scene_stars";
     private int parpadeos_alpha_player;
     private int max_parpadeos_alpha_player = 16;
-    private Shader shader1;
-    private Shader shader2;
+    private Shader shader_opaco;
+    private Shader shader_transparente;
     private Material[] materiales_player;
     private Renderer renderer_player;
     private Color color_super_robot;
@@ -27,8 +27,8 @@ public class Player : MonoBehaviour
     	// This resets the start position everywhere except the menu and editor test runs.
     	if(Application.loadedLevelName != "Menu" && !AManager.TestingInEditor())
         	transform.position = new Vector3(0,2,-3);
-           shader1 = Shader.Find ("Mobile/Vertex Colored");
-        shader2 = Shader.Find ("Transparent/Diffuse");
+           shader_opaco = Shader.Find ("Mobile/Vertex Colored");
+        shader_transparente = Shader.Find ("Transparent/Diffuse");
         if(Application.loadedLevelName.StartsWith("Level"))
         {
             
@@ -62,7 +62,6 @@ public class Player : MonoBehaviour
             foreach(GameObject wall in walls)
                 Physics.IgnoreCollision(this.transform.GetComponent<Collider>(),wall.transform.GetComponent<Collider>());
             
-            walls = null;
         }
     }
     
@@ -76,15 +75,13 @@ public class Player : MonoBehaviour
         {
             // Outside the ball state, the x and z parts of the quaternion are zeroed so the body
             // stays upright. This writes raw quaternion parts, not Euler angles.
-            int num1 = 0;
             Quaternion temp;
             temp = this.transform.rotation;
-            temp.x=num1;
+            temp.x=0;
             this.transform.rotation = temp;
             
-            int num = 0;
             temp = this.transform.rotation;
-            temp.z=num;
+            temp.z=0;
             this.transform.rotation = temp;
         }
         if(Application.loadedLevelName.StartsWith("Level")){
@@ -125,7 +122,6 @@ public class Player : MonoBehaviour
             if(collision.transform.tag == "Plataforma_inestable"){
                 Plataforma_inestable script_platform = (Plataforma_inestable) collision.transform.GetComponent(typeof(Plataforma_inestable));
                 script_platform.SetPlayerIn();
-                script_platform = null;
             }
             this.SetCameraFollow(true,10,true,0,true,15);
         } else if (collision.transform.tag == "Plataforma_aerea") {
@@ -136,20 +132,16 @@ public class Player : MonoBehaviour
         } else if (collision.transform.tag == "Caja") {
             Caja script_caja = (Caja) collision.transform.GetComponent(typeof(Caja));
             AManager.id_objeto_plataforma_inestable = script_caja.IdSobrePlataformaInestable();
-            script_caja = null;
         } else if (collision.transform.tag == "Caja_metal") {
             Caja script_caja = (Caja) collision.transform.GetComponent(typeof(Caja));
             AManager.id_objeto_plataforma_inestable = script_caja.IdSobrePlataformaInestable();
-            script_caja = null;
         } else if (collision.transform.tag == "Caja_salto") {            
             Caja_salto script_caja_salto = (Caja_salto) collision.gameObject.GetComponent(typeof(Caja_salto));
             // This sets the lowered height of the visible jump-box platform. OnCollisionExit
             // raises it back to 0.7897902, so the two values form a pair.
-            float yCaja = 0.5845947f;
             Vector3 vectorCaja = script_caja_salto.GetPlataformaVisible().transform.localPosition;
-            vectorCaja.y = yCaja;
+            vectorCaja.y = 0.5845947f;
             script_caja_salto.GetPlataformaVisible().transform.localPosition = vectorCaja;
-            script_caja_salto = null;
             Debug.Log("In jumping box");
             if(!((Animator)this.GetComponent(typeof(Animator))).GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Bola"))
                 this.Saltar();
@@ -162,13 +154,11 @@ public class Player : MonoBehaviour
             // 1.5 s after contact without blocking the frame.
             yield return new WaitForSeconds(1.5f);
             this.DestruirPlataforma(collision);
-            script_tocado = null;
         } else if (collision.transform.tag == "Suelo_autodestruible") {
             Suelo_autodestruible script_suelo_auto = (Suelo_autodestruible) collision.transform.parent.transform.GetComponent("Suelo_autodestruible");
             if(script_suelo_auto.alejar_camara){
                 this.SetCameraFollow(true,15,true,0,true,15);
             }
-            script_suelo_auto = null;
             Trozo_suelo_auto_destruible script_trozo = (Trozo_suelo_auto_destruible)collision.transform.GetComponent(typeof(Trozo_suelo_auto_destruible));
             this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
             this.script_main.PlaySuelo_autodestruible();
@@ -176,11 +166,9 @@ public class Player : MonoBehaviour
             Tocado script_tocado = (Tocado)collision.transform.parent.transform.GetComponent(typeof(Tocado));
             if(script_tocado){
                 script_tocado.SetTocada(true);
-                script_tocado=null;
             }
             if(script_trozo){
                 script_trozo.enabled = true;
-                script_trozo = null;
             }
             // The short wait lets the touched state and the sound start before the piece is
             // released to fall.
@@ -192,7 +180,6 @@ public class Player : MonoBehaviour
                 collision.rigidbody.useGravity = true;
                 Suelo_autodestruible script_parent =  (Suelo_autodestruible) collision.transform.parent.transform.GetComponent(typeof(Suelo_autodestruible));
                 script_parent.Subtract_Trozos_en_posicion();
-                script_parent = null;
                 ((collision.transform.GetComponent("BoxCollider") as BoxCollider)).enabled=false;
                 // Unparenting the piece detaches it from the parent's Suelo_autodestruible, which
                 // is why that script is read just above.
@@ -226,7 +213,7 @@ public class Player : MonoBehaviour
             this.script_main.PlayExplosionBoxs();
             this.script_main = null;
             foreach(Transform obj in collision.transform){
-                ((Component)obj.transform).gameObject.SetActive(true);
+                obj.transform.gameObject.SetActive(true);
             }
         }
     }
@@ -245,11 +232,9 @@ public class Player : MonoBehaviour
         if (collision.transform.tag == "Caja") {
             Caja script_caja = (Caja) collision.transform.GetComponent(typeof(Caja));
             AManager.id_objeto_plataforma_inestable = script_caja.IdSobrePlataformaInestable();
-            script_caja = null;
         } else if(collision.transform.tag == "Caja_metal"){
             Caja script_caja = (Caja) collision.transform.GetComponent(typeof(Caja));
             AManager.id_objeto_plataforma_inestable = script_caja.IdSobrePlataformaInestable();
-            script_caja = null;
         }else if (collision.transform.tag == "Suelo" || collision.transform.tag == "Ruleta_cajas" || collision.transform.tag == "Suelo_ascensor") {
             if(AManager.subir_camara_obstaculo &&  Application.loadedLevelName != "Menu" && !Application.loadedLevelName.StartsWith("Level7")){
                 this.SetCameraFollow(true, this.altura_suelo, true, this.rotationDampingCamera, true, (int)this.distance_suelo);
@@ -287,11 +272,9 @@ public class Player : MonoBehaviour
         }else if (collision.transform.tag == "Caja_salto"){
             Debug.Log("SALGO DE CAJA SALTO");
             Caja_salto script_caja_salto = (Caja_salto) collision.gameObject.GetComponent(typeof(Caja_salto));
-            float yCaja = 0.7897902f;
             Vector3 vectorCaja = script_caja_salto.GetPlataformaVisible().transform.localPosition;
-            vectorCaja.y = yCaja;
+            vectorCaja.y = 0.7897902f;
             script_caja_salto.GetPlataformaVisible().transform.localPosition = vectorCaja;
-            script_caja_salto = null;
             this.Saltar();
         }else if (collision.transform.tag == "Caja"){
             // Only plain boxes clear the id on exit. Leaving a metal box keeps the last id.
@@ -300,7 +283,6 @@ public class Player : MonoBehaviour
         else if(collision.transform.tag == "Plataforma_inestable"){
             Plataforma_inestable script = (Plataforma_inestable) collision.transform.GetComponent(typeof(Plataforma_inestable));
             script.SetPlayerOut();
-            script = null;
         }
     }
     
@@ -328,7 +310,6 @@ public class Player : MonoBehaviour
             // truncated.
             if(change_distance)
                 script_follow.distance = distance;
-            script_follow = null;
         }
     }
     
@@ -338,15 +319,12 @@ public class Player : MonoBehaviour
             SmoothFollowCustom script_camara = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent(typeof(SmoothFollowCustom));
             script_camara.SetRotate(true);
             script_camara.SetRotateByTrigger(false);
-            script_camara = null;
         } else if(other.transform.name.StartsWith("Chivato_puerta_nave")){
-            Nave script_nave = (Nave)(Nave)((Component) ((Component)other.transform.parent.transform).GetComponent(typeof(Nave)).GetComponent("Nave"));
+            Nave script_nave = (Nave)other.transform.parent.transform.GetComponent(typeof(Nave)).GetComponent("Nave");
             script_nave.SetNearDoor(true);
-            script_nave = null;
         }else if(other.transform.name.StartsWith("Chivato_lanzar_piedras")){
-            Rampa_bolas script_rampa = (Rampa_bolas) ((Component) other.transform.parent).GetComponent(typeof(Rampa_bolas)).GetComponent("Rampa_bolas");
+            Rampa_bolas script_rampa = (Rampa_bolas) other.transform.parent.GetComponent(typeof(Rampa_bolas)).GetComponent("Rampa_bolas");
             script_rampa.SetLaunch(true);
-            script_rampa = null;
         }else if(other.transform.name.StartsWith("Chivato_ruleta")){
             this.transform.parent = other.transform;//parent ruleta
             Debug.Log("hago parent ruleta " + this.transform.parent.name);
@@ -359,10 +337,8 @@ public class Player : MonoBehaviour
         }else if(other.transform.tag == "Invisibility_point"){
             other.transform.GetComponent<Collider>().enabled = false;
             AManager.player_invisible = true;
-            Objeto objeto = null;
-            objeto = (Objeto) other.GetComponent(typeof(Objeto));
+            Objeto objeto = (Objeto) other.GetComponent(typeof(Objeto));
             objeto.SetTocada(true);
-            objeto = null;
             
 			this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
 			this.script_main.PlayInvisibility();
@@ -399,7 +375,6 @@ public class Player : MonoBehaviour
             Tocado script_tocado = (Tocado)other.transform.GetComponent(typeof(Tocado));
             if(script_tocado){
                 script_tocado.SetTocada(true);
-                script_tocado = null;
             }            
             ((ParticleSystem)other.GetComponent(typeof(ParticleSystem))).startColor = Color.green;
             AManager.check_point = true;
@@ -409,8 +384,7 @@ public class Player : MonoBehaviour
             this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
                 this.script_main.PlayScoreSound();
                 AManager.puntos += 5;
-                Objeto script_objeto = null;
-                script_objeto = (Objeto) other.GetComponent(typeof(Objeto));
+                Objeto script_objeto = (Objeto) other.GetComponent(typeof(Objeto));
                 // Points are added even if the sphere was already touched. Only the sphere count
                 // and the score panel are guarded by the touched check.
                 if(!script_objeto.GetTocada()){
@@ -420,7 +394,6 @@ public class Player : MonoBehaviour
                 }
                 
             this.script_main = null;
-            script_objeto = null;
         }else if(other.transform.tag == "Capsula_vida"){
             other.transform.GetComponent<Collider>().enabled = false;
             AManager.objetos_salud_nivel_actuales++;
@@ -430,7 +403,6 @@ public class Player : MonoBehaviour
             AManager.vida ++;
             Objeto script_objeto = (Objeto)other.transform.GetComponent(typeof(Objeto));
             script_objeto.SetTocada(true);
-            script_objeto = null;
             
         }else if(other.transform.tag == "Esfera_energia"){
             other.transform.GetComponent<Collider>().enabled = false;
@@ -448,7 +420,6 @@ public class Player : MonoBehaviour
             }
             Objeto script_objeto = (Objeto)other.transform.GetComponent(typeof(Objeto));
             script_objeto.SetTocada(true);
-            script_objeto = null;
         } else if(other.transform.tag == "Chivato_caida" || other.transform.tag == "Agua"){
             // A fall or water death is ignored during a cinematic. That prevents a double life
             // loss, for example while teleporting.
@@ -457,7 +428,7 @@ public class Player : MonoBehaviour
                 this.script_main.OnOffFollow(false);
                 if(other.transform.tag == "Agua"){
                     this.script_main.PlaySalpicon();
-                    Instantiate(script_main.particle_salpicon_prefab,((Transform)this.transform).position, ((Transform)((Component)script_main.particle_salpicon_prefab).transform).rotation);
+                    Instantiate(script_main.particle_salpicon_prefab,this.transform.position, script_main.particle_salpicon_prefab.transform.rotation);
                 }
                 
                 this.script_main.QuitarVidas();
@@ -468,9 +439,8 @@ public class Player : MonoBehaviour
             this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
             // This sets the pressed height of the button. OnTriggerExit restores the raised
             // height, -25.09427, so the two values must be kept in step.
-            float y = -25.20048f;
             Vector3 vectorBoton = other.transform.localPosition;
-            vectorBoton.y = y;
+            vectorBoton.y = -25.20048f;
             other.transform.localPosition = vectorBoton;            
             // The door only opens when the button's material is exactly green. Any other colour
             // plays the locked sound instead.
@@ -511,22 +481,19 @@ public class Player : MonoBehaviour
             other.transform.GetComponent<Collider>().enabled = false;
             this.OnEndLevel();
         } else if(other.transform.tag == "Chivato lluvia"){
-            ((ParticleSystem) other.transform.parent.transform.GetComponent<ParticleSystem>()).Play();
+            other.transform.parent.transform.GetComponent<ParticleSystem>().Play();
         }else if (other.transform.tag == "Reloj"){
             this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
             other.GetComponent<Collider>().enabled = false;
             this.script_main.PlayScoreSound();
             AManager.puntos += 5;
-            Objeto script_objeto  = null;
-            script_objeto = (Objeto) other.GetComponent(typeof(Objeto));
+            Objeto script_objeto  = (Objeto) other.GetComponent(typeof(Objeto));
             if(!script_objeto.GetTocada())
                 script_objeto.SetTocada(true);
             Reloj script_reloj = (Reloj) other.GetComponent(typeof(Reloj));
             AManager.tiempo_a_sumar = script_reloj.GetTiempoExtra();
             this.script_main.InvocarSumando(0.05f);
             this.script_main = null;
-            script_objeto = null;
-            script_reloj = null;
         } else if (other.transform.tag == "Teletransportador1" || other.transform.tag == "Teletransportador2"){
             Teletransportadores script_teletransportador = (Teletransportadores)other.transform.parent.transform.parent.transform.GetComponent(typeof(Teletransportadores));
             // Arriving at the linked teleporter triggers this again. The flag makes that second
@@ -535,16 +502,14 @@ public class Player : MonoBehaviour
                 AManager.cinematica = true;
                 ((Animator)this.GetComponent(typeof(Animator))).SetBool("Correr",false);
                 ((Animator)this.GetComponent(typeof(Animator))).SetBool("Saltar",false);
-                StartCoroutine(script_teletransportador.ChangeTeletransporter(((Component) other.transform.parent.transform).gameObject));
+                StartCoroutine(script_teletransportador.ChangeTeletransporter(other.transform.parent.transform.gameObject));
             } else {
                 script_teletransportador.SetChangingTeletransporter(false);
             }
-            script_teletransportador = null;
         }else if(other.transform.name.StartsWith("Chivato_pared_apisonadora")){
             if(!AManager.cinematica){
                 SmoothFollowCustom script_camara = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent(typeof(SmoothFollowCustom));
                 script_camara.enabled = false;
-                script_camara = null;
                 this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
                 this.script_main.QuitarVidas();
                 this.script_main = null;
@@ -554,7 +519,6 @@ public class Player : MonoBehaviour
         }else if(other.transform.name.StartsWith("Dentro_plataforma_inestable")){
             Plataforma_inestable plataforma = (Plataforma_inestable) other.transform.parent.transform.GetComponent(typeof(Plataforma_inestable));
             plataforma.SetPlayerIn();
-            plataforma = null;
         }else if(other.transform.name.StartsWith("Dentro_big_navy")){
             this.SetCameraFollow(true,15,true,0,true,15);
         }
@@ -564,7 +528,6 @@ public class Player : MonoBehaviour
     {
         SmoothFollowCustom script_camara = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent(typeof(SmoothFollowCustom));
         script_camara.enabled = false;
-        script_camara = null;
         
         string lvl =string.Empty+ Application.loadedLevelName;
         // Takes the digits after the five-character "Level" prefix: one digit for names of length
@@ -574,7 +537,7 @@ public class Player : MonoBehaviour
         string enabledScenePrefs = Player.GAME_PREFS_ENABLED_SCENE + (level+1);
         // Only levels below 10 unlock a next level. Level 9 writes "Puerta10", while level 10
         // writes nothing.
-        if(level < 10){
+        if(level < AManager.lastLevel){
             Debug.Log("desbloqueo nivel " +  enabledScenePrefs);
             PlayerPrefs.SetString(enabledScenePrefs,"true");
             PlayerPrefs.Save();
@@ -609,8 +572,7 @@ public class Player : MonoBehaviour
             Debug.Log("Guardo estrellas " + AManager.estrellas_completadas + " en nivel "+ scene);
         }            
         
-        scene = null;
-        ((Component)script_main.joystick).gameObject.SetActive(false);
+        script_main.joystick.gameObject.SetActive(false);
         this.script_main = null;
         AManager.nivel_completado = true;
     }
@@ -625,8 +587,8 @@ public class Player : MonoBehaviour
     {
         // This changes every material on the renderer, including the joint materials that tinting
         // skips.
-        foreach(Material material in ((Component)renderer_player.transform).GetComponent<Renderer>().materials){
-            material.shader = !result? shader1: shader2;
+        foreach(Material material in renderer_player.transform.GetComponent<Renderer>().materials){
+            material.shader = !result? shader_opaco: shader_transparente;
             Debug.Log("i am shader " + material.shader);
         }
     }
@@ -639,21 +601,17 @@ public class Player : MonoBehaviour
             script_camara.SetRotateByTrigger(false);
             if(Application.loadedLevelName == "Level9")
                 script_camara.distance = 15;
-            script_camara = null;
         }else if(other.transform.name.StartsWith("Rotar_camara")){
             SmoothFollowCustom script_camara = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent(typeof(SmoothFollowCustom));
             script_camara.SetRotateByTrigger(true);
             script_camara.SetDesiredRotation(Quaternion.Euler(45, 0 ,0));
-            script_camara = null;
             Debug.Log("set rotate by trigger");
         } else if(other.transform.name.StartsWith("Chivato_puerta_nave")){
-            Nave script_nave = (Nave)((Component)((Transform)((Component)other.transform.parent.transform).transform).transform).GetComponent(typeof(Nave)).GetComponent("Nave");
+            Nave script_nave = (Nave)other.transform.parent.transform.transform.transform.GetComponent(typeof(Nave)).GetComponent("Nave");
             script_nave.SetNearDoor(false);
-            script_nave = null;
         }else if(other.transform.name.StartsWith("Chivato_lanzar_piedras")){
-             Rampa_bolas script_rampa = (Rampa_bolas)((Transform)((Component)other.transform.parent.transform).transform).GetComponent(typeof(Rampa_bolas)).GetComponent("Rampa_bolas");
+             Rampa_bolas script_rampa = (Rampa_bolas)other.transform.parent.transform.transform.GetComponent(typeof(Rampa_bolas)).GetComponent("Rampa_bolas");
             script_rampa.SetLaunch(false);
-            script_rampa = null;
         }else if(other.transform.name.StartsWith("Chivato_ruleta")){
             this.transform.parent = null;
             // The scale is reset after unparenting, in case the wheel's scale was inherited while
@@ -667,19 +625,17 @@ public class Player : MonoBehaviour
         }else if (other.transform.tag == "Obstaculo") {
             AManager.bajo_obstaculo = false;
         }else if(other.transform.tag == "Boton_puerta"){
-            float y = -25.09427f;
             Vector3 vectorBoton = other.transform.localPosition;
-            vectorBoton.y = y;
+            vectorBoton.y = -25.09427f;
             other.transform.localPosition = vectorBoton;
             Puerta script_puerta= (Puerta) other.transform.parent.GetComponent(typeof(Puerta));
             // A soloAbrir door stays open after the player steps off its button; other doors close
             // again.
             if(!script_puerta.soloAbrir){
                 script_puerta.SetOpen(false);
-                script_puerta = null;
             }
         } else if(other.transform.tag == "Chivato lluvia"){
-            ((ParticleSystem) other.transform.parent.transform.GetComponent<ParticleSystem>()).Stop();
+            other.transform.parent.transform.GetComponent<ParticleSystem>().Stop();
         }
     }
     
@@ -698,7 +654,7 @@ public class Player : MonoBehaviour
                 ((Animator)this.GetComponent(typeof(Animator))).SetBool("Saltar",true);
                 ((Animator)this.GetComponent(typeof(Animator))).Play(0);
                 this.GetComponent<Rigidbody>().velocity = Vector3.zero;
-                this.GetComponent<Rigidbody>().AddForce(this.transform.up*180,ForceMode.Impulse);
+                this.GetComponent<Rigidbody>().AddForce(this.transform.up*AManager.jumpSpeedBox,ForceMode.Impulse);
                 Debug.Log("2 Adding force while jumping");
             }
     }
@@ -708,7 +664,7 @@ public class Player : MonoBehaviour
         // This returns the first Renderer found on the object or its children, or null when there
         // is none.
         foreach(Renderer component in objeto.GetComponentsInChildren<Renderer>()){
-            return ((Renderer)((Component)component).GetComponent<Renderer>());
+            return component.GetComponent<Renderer>();
         }
         return null;
     }
