@@ -54,7 +54,7 @@ public class Player_controller : MonoBehaviour
 		// Movement only runs at normal time scale, so a paused or slowed game freezes input.
 		if (Time.timeScale == 1)
 		{
-			bool joystick_detected = ((Array)Input.GetJoystickNames()).Length > 0;
+			bool joystick_detected = Input.GetJoystickNames().Length > 0;
 			// The on-screen joystick is read only on device with no physical joystick; editor or a
 			// connected pad uses the input axes. After the level ends the input stays zeroed.
 			if (!(AManager.nivel_completado || AManager.game_over))
@@ -63,8 +63,8 @@ public class Player_controller : MonoBehaviour
 				y = (!(AManager.TestingInEditor() || joystick_detected)) ? joystick.position.y : Input.GetAxis("Vertical");
 			}
 			Vector3 velocity = default(Vector3);
-			velocity += ((Component)((Component)Camera.main).GetComponent<Camera>()).transform.right * x * Time.deltaTime * 10;
-			velocity += ((Component)((Component)Camera.main).GetComponent<Camera>()).transform.forward * y * Time.deltaTime * 10;
+			velocity += Camera.main.GetComponent<Camera>().transform.right * x * Time.deltaTime * 10;
+			velocity += Camera.main.GetComponent<Camera>().transform.forward * y * Time.deltaTime * 10;
 			// Clamp horizontal step to length 1 so diagonal input is not faster than straight
 			// input.
 			velocity = AManager.GetLimitedVectorXZ(velocity, 1);
@@ -104,7 +104,7 @@ public class Player_controller : MonoBehaviour
 					// transform directly.
 					if (animator.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Bola"))
 					{
-						if ((bool)(UnityEngine.Object)GetComponent<Rigidbody>())
+						if (GetComponent<Rigidbody>())
 						{
 							GetComponent<Rigidbody>().AddForce(velocity * 800);
 						}
@@ -151,7 +151,7 @@ public class Player_controller : MonoBehaviour
 		int i = 0;
 		while (i < raysGroundedDirections.Length)
 		{
-			if (Physics.Raycast(raysGroundedDirections[i], -Vector3.up, ((Component)target).GetComponent<Collider>().bounds.extents.y + 0.2f))
+			if (Physics.Raycast(raysGroundedDirections[i], -Vector3.up, target.GetComponent<Collider>().bounds.extents.y + 0.2f))
 			{
 				return true;
 			}
@@ -171,9 +171,9 @@ public class Player_controller : MonoBehaviour
 				animator.SetBool(jump_name, true);
 				animator.Play(0);
 			}
-			if ((bool)(UnityEngine.Object)GetComponent<Rigidbody>())
+			if (GetComponent<Rigidbody>())
 			{
-				GetComponent<Rigidbody>().AddForce(transform.up * 120f, ForceMode.Impulse);
+				GetComponent<Rigidbody>().AddForce(transform.up * AManager.jumpSpeed, ForceMode.Impulse);
 			}
 		}
 	}
