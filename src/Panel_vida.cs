@@ -133,8 +133,6 @@ SPRITES DE LOS BOTONES")]
 
 						Main script = (Main)GameObject.Find("Script").GetComponent("Main");
 						script.OnEscape(true);
-
-						script = null;
 					}
 						
 					else if(Input.GetMouseButtonUp(0))
@@ -166,8 +164,6 @@ SPRITES DE LOS BOTONES")]
 
 						Main script = (Main)GameObject.Find("Script").GetComponent("Main");
 						script.OnEscape(true);
-
-						script = null;
 					}
 						
 					else if(touch_i.phase == TouchPhase.Ended ||
@@ -194,11 +190,11 @@ SPRITES DE LOS BOTONES")]
 
 		// The panel is drawn only while not fully hidden, at normal time scale and while no level
 		// is loading.
-		bool a = this.altura_panel < this.size_panel.y && Time.timeScale == 1 && !AManager.cargando_nivel && !AManager.cargando;
+		bool panel_visible = this.altura_panel < this.size_panel.y && Time.timeScale == 1 && !AManager.cargando_nivel && !AManager.cargando;
 
 		if(Application.loadedLevelName.StartsWith("Level"))
 		{
-		if(a)
+		if(panel_visible)
 		{
 			/// Dibuja fondo de panel.
 			GUI.DrawTexture(new Rect(this.pos_panel.x, this.pos_panel.y, this.size_panel.x, this.size_panel.y), this.fondo_panel);
