@@ -607,10 +607,10 @@ public class Player : MonoBehaviour
             script_camara.SetDesiredRotation(Quaternion.Euler(45, 0 ,0));
             Debug.Log("set rotate by trigger");
         } else if(other.transform.name.StartsWith("Chivato_puerta_nave")){
-            Nave script_nave = (Nave)other.transform.parent.transform.transform.transform.GetComponent(typeof(Nave)).GetComponent("Nave");
+            Nave script_nave = (Nave)other.transform.parent.transform.GetComponent(typeof(Nave)).GetComponent("Nave");
             script_nave.SetNearDoor(false);
         }else if(other.transform.name.StartsWith("Chivato_lanzar_piedras")){
-             Rampa_bolas script_rampa = (Rampa_bolas)other.transform.parent.transform.transform.GetComponent(typeof(Rampa_bolas)).GetComponent("Rampa_bolas");
+             Rampa_bolas script_rampa = (Rampa_bolas)other.transform.parent.transform.GetComponent(typeof(Rampa_bolas)).GetComponent("Rampa_bolas");
             script_rampa.SetLaunch(false);
         }else if(other.transform.name.StartsWith("Chivato_ruleta")){
             this.transform.parent = null;
