@@ -16,7 +16,7 @@ public partial class AutoAjustarMaterialRepetido : MonoBehaviour
         anchura = Mathf.Cos(Time.time) * 0.5f + 5;
         float altura;
         altura = Mathf.Sin(Time.time) * 0.5f + 2.5f;
-        ((Renderer) GetComponent<Renderer>()).material.mainTextureScale = new Vector2(anchura, altura);
+        GetComponent<Renderer>().material.mainTextureScale = new Vector2(anchura, altura);
     }
 
     public virtual void Update()
