@@ -27,7 +27,7 @@ public class AutoInstanceParticleOnVisible : MonoBehaviour
 			if (!(transform.localScale.magnitude - 0.05f <= Vector3.zero.magnitude))
 			{
 				transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, 5 * Time.deltaTime);
-				if ((bool)particulas)
+				if (particulas)
 				{
 					((ParticleSystem)particulas.GetComponent(typeof(ParticleSystem))).Stop();
 				}
@@ -41,7 +41,7 @@ public class AutoInstanceParticleOnVisible : MonoBehaviour
 
 	public virtual void OnBecameVisible()
 	{
-		if ((bool)particulas)
+		if (particulas)
 		{
 			particulas.gameObject.SetActive(true);
 		}
