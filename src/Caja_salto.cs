@@ -17,7 +17,7 @@ public class Caja_salto : MonoBehaviour
 		Transform current;
 		// Looks through the siblings for the first one whose name starts with Plataforma_visible;
 		// it stays null if there is none.
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Transform)transform).parent);
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform.parent);
 		while (enumerator.MoveNext())
 		{
 			object obj = enumerator.Current;
@@ -26,10 +26,10 @@ public class Caja_salto : MonoBehaviour
 				obj = RuntimeServices.Coerce(obj, typeof(Transform));
 			}
 			current = (Transform)obj;
-			if (((Transform)((Transform)current).transform).name.StartsWith("Plataforma_visible"))
+			if (current.transform.name.StartsWith("Plataforma_visible"))
 			{
-				plataforma_visible = ((Transform)((Transform)current).transform).gameObject;
-				UnityRuntimeServices.Update(enumerator, (object)current);
+				plataforma_visible = current.transform.gameObject;
+				UnityRuntimeServices.Update(enumerator, current);
 				break;
 			}
 		}
