@@ -10,7 +10,7 @@ public class Chivato_suelo_debajo_nave : MonoBehaviour
 
 	public virtual void Start()
 	{
-		script_nave = (Nave)((Transform)GameObject.Find("Nave").transform).GetComponent("Nave");
+		script_nave = (Nave)GameObject.Find("Nave").transform.GetComponent("Nave");
 		// The sensor keeps its starting world rotation so it always probes in one fixed direction
 		// under the ship.
 		rot_ini = transform.rotation;
@@ -23,7 +23,7 @@ public class Chivato_suelo_debajo_nave : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Transform)((Transform)other).transform).tag == "Plataforma_inestable" || ((Transform)((Transform)other).transform).tag == "Big_navy")
+		if (other.transform.tag == "Plataforma_inestable" || other.transform.tag == "Big_navy")
 		{
 			script_nave.SetPossibleLanding(true);
 		}
@@ -35,7 +35,7 @@ public class Chivato_suelo_debajo_nave : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerStay(Collider other)
 	{
-		if (((Transform)((Transform)other).transform).tag == "Plataforma_inestable" || ((Transform)((Transform)other).transform).tag == "Big_navy")
+		if (other.transform.tag == "Plataforma_inestable" || other.transform.tag == "Big_navy")
 		{
 			script_nave.SetPossibleLanding(true);
 		}
@@ -43,7 +43,7 @@ public class Chivato_suelo_debajo_nave : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Transform)((Transform)other).transform).tag == "Plataforma_inestable" || ((Transform)((Transform)other).transform).tag == "Big_navy")
+		if (other.transform.tag == "Plataforma_inestable" || other.transform.tag == "Big_navy")
 		{
 			// Any exit clears the flag until the next Stay call sets it again.
 			script_nave.SetPossibleLanding(false);
