@@ -12,7 +12,7 @@ public class Chocando_pared : MonoBehaviour
 	{
 		// Keeps the sensor's world rotation fixed so the wall probes do not turn with the parent.
 		ini_rotation = transform.rotation;
-		follow = (SmoothFollowCustom)((Transform)((Camera)Camera.main.GetComponent<Camera>()).transform).GetComponent("SmoothFollowCustom");
+		follow = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent("SmoothFollowCustom");
 	}
 
 	public virtual void Update()
@@ -24,11 +24,11 @@ public class Chocando_pared : MonoBehaviour
 	{
 		// Walls are matched by name prefix and set one camera flag per side; exits clear the same
 		// flag.
-		if (((Transform)((Transform)collision).transform).name.StartsWith("Pared_izquierda"))
+		if (collision.transform.name.StartsWith("Pared_izquierda"))
 		{
 			follow.Set_Chocando_pared_izquierda(true);
 		}
-		else if (((Transform)((Transform)collision).transform).name.StartsWith("Pared_derecha"))
+		else if (collision.transform.name.StartsWith("Pared_derecha"))
 		{
 			follow.Set_Chocando_pared_derecha(true);
 		}
@@ -36,11 +36,11 @@ public class Chocando_pared : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider collision)
 	{
-		if (((Transform)((Transform)collision).transform).name.StartsWith("Pared_izquierda"))
+		if (collision.transform.name.StartsWith("Pared_izquierda"))
 		{
 			follow.Set_Chocando_pared_izquierda(false);
 		}
-		else if (((Transform)((Transform)collision).transform).name.StartsWith("Pared_derecha"))
+		else if (collision.transform.name.StartsWith("Pared_derecha"))
 		{
 			follow.Set_Chocando_pared_derecha(false);
 		}
