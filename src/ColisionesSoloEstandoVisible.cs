@@ -20,29 +20,29 @@ public class ColisionesSoloEstandoVisible : MonoBehaviour
 	/// </summary>
 	public virtual void OnBecameInvisible()
 	{
-		if (((Transform)((Transform)transform)).tag == "Caja")
+		if (transform.tag == "Caja")
 		{
 			Debug.Log("invisible caja");
 		}
 		visible = false;
-		if ((bool)GetComponent<Rigidbody>())
+		if (GetComponent<Rigidbody>())
 		{
-			((Transform)((Transform)transform)).GetComponent<Rigidbody>().detectCollisions = false;
+			transform.GetComponent<Rigidbody>().detectCollisions = false;
 		}
-		((Transform)((Transform)transform)).GetComponent<Collider>().enabled = false;
+		transform.GetComponent<Collider>().enabled = false;
 	}
 
 	public virtual void OnBecameVisible()
 	{
-		if (((Transform)((Transform)transform)).tag == "Caja")
+		if (transform.tag == "Caja")
 		{
 			Debug.Log("visible caja");
 		}
 		visible = true;
-		((Transform)((Transform)transform)).GetComponent<Collider>().enabled = true;
-		if ((bool)GetComponent<Rigidbody>())
+		transform.GetComponent<Collider>().enabled = true;
+		if (GetComponent<Rigidbody>())
 		{
-			((Transform)((Transform)transform)).GetComponent<Rigidbody>().detectCollisions = true;
+			transform.GetComponent<Rigidbody>().detectCollisions = true;
 		}
 	}
 }
