@@ -10,7 +10,7 @@ public class Control_rampa : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)AManager.player)
+		if (AManager.player)
 		{
 			// Within 20 units the ramp collider is off only while the player is on the ramp;
 			// otherwise it is restored.
@@ -20,16 +20,16 @@ public class Control_rampa : MonoBehaviour
 				if (AManager.enRampa)
 				{
 					Debug.Log("DESACTIVO CHOQUE");
-					((Transform)((Transform)transform)).GetComponent<Collider>().enabled = false;
+					transform.GetComponent<Collider>().enabled = false;
 				}
 				else
 				{
-					((Transform)((Transform)transform)).GetComponent<Collider>().enabled = true;
+					transform.GetComponent<Collider>().enabled = true;
 				}
 			}
 			else
 			{
-				((Transform)((Transform)transform)).GetComponent<Collider>().enabled = true;
+				transform.GetComponent<Collider>().enabled = true;
 			}
 		}
 	}
