@@ -28,7 +28,7 @@ public class Cuchillas : MonoBehaviour
 	{
 		if (GetComponent<Renderer>().isVisible)
 		{
-			if ((bool)AManager.player)
+			if (AManager.player)
 			{
 				// Horizontal distance only: the player's own y is used, so height does not matter
 				// for the 40-unit range.
