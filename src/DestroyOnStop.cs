@@ -12,7 +12,7 @@ public class DestroyOnStop : MonoBehaviour
 	{
 		// Needs a ParticleSystem on the same object; the object is destroyed once the system has
 		// stopped.
-		if (((ParticleSystem)((Transform)transform).GetComponent<ParticleSystem>()).isStopped)
+		if (transform.GetComponent<ParticleSystem>().isStopped)
 		{
 			UnityEngine.Object.DestroyObject(gameObject);
 		}
