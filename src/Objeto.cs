@@ -46,7 +46,7 @@ public class Objeto : MonoBehaviour {
 		}
 		else
 		{
-			if(transform.parent && (((Transform)transform.parent.transform).tag != "Plataforma_aerea") && transform.parent.transform.childCount < 2)DestroyObject(transform.parent.gameObject);
+			if(transform.parent && transform.parent.transform.tag != "Plataforma_aerea" && transform.parent.transform.childCount < 2)DestroyObject(transform.parent.gameObject);
 		}
 	}
 }
