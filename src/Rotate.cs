@@ -19,7 +19,7 @@ public class Rotate : MonoBehaviour
 	{
 		// Without its own renderer, the first renderer among the children is used for the
 		// visibility check.
-		if (!(bool)(UnityEngine.Object)((Component)((Component)this).transform).GetComponent<Renderer>())
+		if (!this.transform.GetComponent<Renderer>())
 		{
 			_renderer = GetRenderer(gameObject);
 		}
@@ -48,7 +48,7 @@ public class Rotate : MonoBehaviour
 		int len = rendComponents.Length;
 		while (i < len)
 		{
-			return ((Component)rendComponents[i]).GetComponent<Renderer>();
+			return rendComponents[i].GetComponent<Renderer>();
 		}
 		return null;
 	}
