@@ -23,13 +23,13 @@ public class Rampa_bolas : MonoBehaviour
 	public virtual void CreateFireBallDelay()
 	{
 		// New stones spawn only while fewer than five "Piedra" objects exist in the scene.
-		if (((Array)GameObject.FindGameObjectsWithTag("Piedra")).Length < max_stones)
+		if (GameObject.FindGameObjectsWithTag("Piedra").Length < max_stones)
 		{
 			int randomOffset = (int)UnityEngine.Random.Range(1, 1.5f);
 			// Stones spawn at height 17 within ±15 in x and ±10 in z of the ramp.
-			GameObject fire_ball = ((GameObject)UnityEngine.Object.Instantiate<GameObject>(fire_ball_prefab, new Vector3(UnityEngine.Random.Range(((Component)this).transform.position.x - 15, ((Component)this).transform.position.x + 15), 17, UnityEngine.Random.Range(((Component)this).transform.position.z - 10, ((Component)this).transform.position.z + 10)), fire_ball_prefab.transform.rotation)).gameObject;
-			Piedra piedra = (Piedra)((GameObject)fire_ball).GetComponent("Piedra");
-			piedra.SetRampaPadre(((Component)this).transform);
+			GameObject fire_ball = UnityEngine.Object.Instantiate<GameObject>(fire_ball_prefab, new Vector3(UnityEngine.Random.Range(this.transform.position.x - 15, this.transform.position.x + 15), 17, UnityEngine.Random.Range(this.transform.position.z - 10, this.transform.position.z + 10)), fire_ball_prefab.transform.rotation).gameObject;
+			Piedra piedra = (Piedra)fire_ball.GetComponent("Piedra");
+			piedra.SetRampaPadre(this.transform);
 			piedra = null;
 		}
 	}
