@@ -15,9 +15,9 @@ public class Reloj : MonoBehaviour
 		// The "+N" label is a sibling named "Extra_text…", so the clock needs a parent.
 		foreach (Transform child in transform.parent)
 		{
-			if (((UnityEngine.Object)((Component)child).transform).name.StartsWith("Extra_text"))
+			if (child.transform.name.StartsWith("Extra_text"))
 			{
-				texto = (TextMesh)((Component)child).GetComponent(typeof(TextMesh));
+				texto = (TextMesh)child.GetComponent(typeof(TextMesh));
 				texto.text = RuntimeServices.op_Addition("+", tiempo_extra);
 				break;
 			}
