@@ -22,13 +22,12 @@ public class Rotate_cam_by_trigger : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)((Component)other).transform).tag == "Player")
+		if (other.transform.tag == "Player")
 		{
-			SmoothFollowCustom for_edit_script = (SmoothFollowCustom)((Component)((Component)((Component)Camera.main).GetComponent<Camera>()).transform).GetComponent("SmoothFollowCustom");
-			for_edit_script.SetRotate(true);
-			for_edit_script.SetRotateByTrigger(true);
-			for_edit_script.SetDesiredRotation(Quaternion.Euler(rotation));
-			for_edit_script = null;
+			SmoothFollowCustom script_camara = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent("SmoothFollowCustom");
+			script_camara.SetRotate(true);
+			script_camara.SetRotateByTrigger(true);
+			script_camara.SetDesiredRotation(Quaternion.Euler(rotation));
 		}
 	}
 
@@ -37,12 +36,11 @@ public class Rotate_cam_by_trigger : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Component)((Component)other).transform).tag == "Player")
+		if (other.transform.tag == "Player")
 		{
-			SmoothFollowCustom for_edit_script = (SmoothFollowCustom)((Component)((Component)((Component)Camera.main).GetComponent<Camera>()).transform).GetComponent("SmoothFollowCustom");
-			for_edit_script.SetRotate(true);
-			for_edit_script.SetRotateByTrigger(false);
-			for_edit_script = null;
+			SmoothFollowCustom script_camara = (SmoothFollowCustom)Camera.main.GetComponent<Camera>().transform.GetComponent("SmoothFollowCustom");
+			script_camara.SetRotate(true);
+			script_camara.SetRotateByTrigger(false);
 		}
 	}
 }
