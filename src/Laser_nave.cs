@@ -19,15 +19,12 @@ public class Laser_nave : MonoBehaviour {
 		if(other.transform.tag == "Caja"){
 			Main script_main=(Main)GameObject.Find("Script").GetComponent("Main");
 			script_main.OnCollisionBox(other);
-			script_main=null;
 		}else if(other.transform.tag == "Enemigo2"){
 			Objeto script=(Objeto)other.transform.GetComponent(typeof(Objeto));
 			script.SetTocada(true);
-			script=null;
 		}else if(other.transform.tag == "Enemigo1"){
 			Enemigo1 script_enemigo=(Enemigo1)other.transform.GetComponent(typeof(Enemigo1));
 			script_enemigo.Explotar();
-			script_enemigo=null;
 		}
 	}
 }

@@ -36,7 +36,6 @@ public class Llave : MonoBehaviour {
 					Main script  =(Main)GameObject.Find("Script").GetComponent("Main");
 					script.PlayScoreSound();
 					script.MostrarPanelScoreDelay();
-					script =null;
 
 
 					// An object named "Llave_texture" must exist in the scene.

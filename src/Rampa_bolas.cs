@@ -30,7 +30,6 @@ public class Rampa_bolas : MonoBehaviour
 			GameObject fire_ball = UnityEngine.Object.Instantiate<GameObject>(fire_ball_prefab, new Vector3(UnityEngine.Random.Range(this.transform.position.x - 15, this.transform.position.x + 15), 17, UnityEngine.Random.Range(this.transform.position.z - 10, this.transform.position.z + 10)), fire_ball_prefab.transform.rotation).gameObject;
 			Piedra piedra = (Piedra)fire_ball.GetComponent("Piedra");
 			piedra.SetRampaPadre(this.transform);
-			piedra = null;
 		}
 	}
 
