@@ -21,7 +21,7 @@ public class AutoInstanceParticleOnVisible : MonoBehaviour
 	{
 		if (tocada)
 		{
-			Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("reduciendo objeto, local magnitud, ", transform.localScale.magnitude), ", vector3 zero magnitud "), Vector3.zero.magnitude));
+			Debug.Log("reduciendo objeto, local magnitud, " + transform.localScale.magnitude + ", vector3 zero magnitud " + Vector3.zero.magnitude);
 			// Shrinks until the scale magnitude is within 0.05 of zero, then destroys the object;
 			// Lerp alone only approaches zero and never reaches it.
 			if (!(transform.localScale.magnitude - 0.05f <= Vector3.zero.magnitude))

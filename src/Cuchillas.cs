@@ -38,7 +38,7 @@ public class Cuchillas : MonoBehaviour
 					{
 						if (!(Vector3.Distance(transform.position, final_pos) <= 0.1f))
 						{
-							Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("SUBIENDO ", Vector3.Distance(transform.position, final_pos)));
+							Debug.Log("SUBIENDO " + Vector3.Distance(transform.position, final_pos));
 							// Rises at rate 10 and falls at rate 5; each end counts as reached
 							// within 0.1 units.
 							transform.position = Vector3.Lerp(transform.position, final_pos, 10 * Time.deltaTime);
@@ -54,7 +54,7 @@ public class Cuchillas : MonoBehaviour
 					}
 					else if (!(Vector3.Distance(transform.position, ini_pos) <= 0.1f))
 					{
-						Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("BAJANDO ", Vector3.Distance(transform.position, ini_pos)));
+						Debug.Log("BAJANDO " + Vector3.Distance(transform.position, ini_pos));
 						transform.position = Vector3.Lerp(transform.position, ini_pos, 5 * Time.deltaTime);
 					}
 					else if (!invocando)

@@ -18,7 +18,7 @@ public class Reloj : MonoBehaviour
 			if (child.transform.name.StartsWith("Extra_text"))
 			{
 				texto = (TextMesh)child.GetComponent(typeof(TextMesh));
-				texto.text = RuntimeServices.op_Addition("+", tiempo_extra);
+				texto.text = "+" + tiempo_extra;
 				break;
 			}
 		}
