@@ -13,8 +13,8 @@ public class Suelo_autodestruible : MonoBehaviour  {
 	public bool alejar_camara = false;
 
 	public void Start () {
-		foreach(Transform i in transform){
-			i.gameObject.SetActive(true);
+		foreach(Transform trozo in transform){
+			trozo.gameObject.SetActive(true);
 		}
 		
 	}
@@ -26,20 +26,20 @@ public class Suelo_autodestruible : MonoBehaviour  {
 			if(Vector3.Distance (transform.position , AManager.player.transform.position) < 23){
 				if(GetComponent<Renderer>()) GetComponent<Renderer>().enabled = false;
 				
-				foreach(Transform i in transform){
-					i.GetComponent<Renderer>().enabled = true;
+				foreach(Transform trozo in transform){
+					trozo.GetComponent<Renderer>().enabled = true;
 				
-					if(Vector3.Distance (i.position , AManager.player.transform.position) < 10){
-						EnableDisableCollider(true , i);
+					if(Vector3.Distance (trozo.position , AManager.player.transform.position) < 10){
+						EnableDisableCollider(true , trozo);
 					}
 				
 				}
 			}else if(trozos_en_posicion == 81){
 				if(GetComponent<Renderer>()) GetComponent<Renderer>().enabled = true;
 				
-				foreach(Transform i in transform){
-					if(Vector3.Distance (i.position , AManager.player.transform.position) >= 10){
-						EnableDisableCollider(false , i);
+				foreach(Transform trozo in transform){
+					if(Vector3.Distance (trozo.position , AManager.player.transform.position) >= 10){
+						EnableDisableCollider(false , trozo);
 					}
 				}
 			}
