@@ -32,8 +32,8 @@ public class Pila_cajas : MonoBehaviour
 					{
 						this.cajas_activas = true;
 						
-						foreach (Transform a in this.transform)
-							a.gameObject.SetActive(true);
+						foreach (Transform caja in this.transform)
+							caja.gameObject.SetActive(true);
 					}
 				}
 				
@@ -43,8 +43,8 @@ public class Pila_cajas : MonoBehaviour
 					{
 						this.cajas_activas = false;
 						
-						foreach (Transform a in this.transform)
-							a.gameObject.SetActive(false);
+						foreach (Transform caja in this.transform)
+							caja.gameObject.SetActive(false);
 					}
 				}
 			}
