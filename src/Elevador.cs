@@ -13,12 +13,9 @@ public class Elevador : MonoBehaviour
 	[NonSerialized()] public static string GAME_PREFS_STARS_SCENE = "Scene_stars";
 	[NonSerialized()] public static string GAME_PREFS_LAST_POS_MENU_X = "last_pos_menu_x";
 	
-	#pragma warning disable 168
-	#pragma warning restore 168
-	
 	private bool subir;
 	
-	private Vector3 pos_fuera_elevador = new Vector3(-0.03751409f,1.810097f,(float)2);
+	private Vector3 pos_fuera_elevador = new Vector3(-0.03751409f,1.810097f,2);
 	
 	private Vector3 pos_altura_final;
 	
@@ -54,13 +51,12 @@ public class Elevador : MonoBehaviour
 		// not an Euler angle.
 		if (Application.loadedLevelName == "Level7")
 		{
-			int grados = 180;
 			Quaternion look = AManager.player.transform.rotation;
-			look.y = grados;
+			look.y = 180;
 			AManager.player.transform.rotation = look;
 		}
 		AManager.pos_ini_player = new Vector3(-0.0375199f,1.775448f,-2.812806f);
-		pos_player_en_elevador = new Vector3((float)- 2.11,(float)0,(float)0);
+		pos_player_en_elevador = new Vector3(-2.11f,0,0);
 		// A level elevator that is not an end-of-level door is removed at once. The player gets
 		// physics back and control is released, so the level starts playable.
 		if (Application.loadedLevelName.StartsWith("Level"))
@@ -74,9 +70,8 @@ public class Elevador : MonoBehaviour
 			if (!transform.parent.name.StartsWith("Puerta_fin_nivel"))
 			{
 				transform.parent = null;
-				int y0 = 0;
 				Vector3 p = transform.localPosition;
-				p.y = y0;
+				p.y = 0;
 				transform.localPosition = p;
 				AManager.cinematica = false;
 				if (AManager.player && AManager.player.GetComponent<Rigidbody>())
@@ -109,7 +104,7 @@ public class Elevador : MonoBehaviour
 			}
 		}
 		pos_camara_final = new Vector3(-0.03830608f,3.671148f,-6.399187f);
-		rot_camara_final = Quaternion.Euler((float)14.0319,(float)0,(float)0);
+		rot_camara_final = Quaternion.Euler(14.0319f,0,0);
 		script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 	}
 	
@@ -133,7 +128,7 @@ public class Elevador : MonoBehaviour
 				{
 					// Slerp with factor deltaTime only approaches the target, so arrival is tested
 					// with the 0.01 tolerance above.
-					transform.localPosition = Vector3.Slerp(transform.localPosition,pos_final_plataforma,((float)1) * Time.deltaTime);
+					transform.localPosition = Vector3.Slerp(transform.localPosition,pos_final_plataforma,1 * Time.deltaTime);
 					if (!script_main.GetSonidoElevador().isPlaying)
 					{
 						script_main.GetSonidoElevador().Play();
@@ -177,12 +172,12 @@ public class Elevador : MonoBehaviour
 					if (AManager.next_level > 0)
 					{
 						Debug.Log("ENTRO A NIVEL DESDE MENU");
-						Application.LoadLevel(RuntimeServices.op_Addition("Level",AManager.next_level));
+						Application.LoadLevel("Level" + AManager.next_level);
 					}
 				}
 				else
 				{
-					transform.position = Vector3.Slerp(transform.position,new Vector3(transform.position.x,6.085946f,transform.position.z),((float)1) * Time.deltaTime);
+					transform.position = Vector3.Slerp(transform.position,new Vector3(transform.position.x,6.085946f,transform.position.z),1 * Time.deltaTime);
 				}
 			}
 		}
@@ -197,15 +192,13 @@ public class Elevador : MonoBehaviour
 				Vector3 relativePos = transform.position - AManager.player.transform.position;
 				Quaternion rotation = Quaternion.LookRotation(new Vector3(relativePos.x,transform.position.y,relativePos.z));
 				AManager.player.transform.rotation = rotation;
-				int y0 = 0;
 				Quaternion rot = AManager.player.transform.rotation;
 				// Zeroing the raw quaternion x and z components keeps the player upright after
 				// LookRotation.
-				rot.x = y0;
+				rot.x = 0;
 				AManager.player.transform.rotation = rot;
-				int y1 = 0;
 				rot = AManager.player.transform.rotation;
-				rot.z = y1;
+				rot.z = 0;
 				AManager.player.transform.rotation = rot;
 				// Once the player is within 1 unit in z, it is parented so it rides with the
 				// platform, and the ascent starts.
@@ -240,9 +233,8 @@ public class Elevador : MonoBehaviour
 					if (Application.loadedLevelName == "Menu")
 					{
 						AManager.cargando_nivel = true;
-						Puerta p = ((Puerta)(GameObject.Find(RuntimeServices.op_Addition("Puerta",AManager.next_level)).transform.GetComponent(typeof(Puerta))));
+						Puerta p = ((Puerta)(GameObject.Find("Puerta" + AManager.next_level).transform.GetComponent(typeof(Puerta))));
 						Application.LoadLevel(AManager.next_level);
-						p = null;
 					}
 				}
 			}
@@ -264,7 +256,7 @@ public class Elevador : MonoBehaviour
 						Debug.Log("soy player no estoy aun arriba ");
 						// A player in ball form is turned back and lifted 1.7 above the platform
 						// before being made kinematic.
-						if (((Animator)(((GameObject)collision.transform.gameObject).GetComponent(typeof(Animator)))).GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Bola"))
+						if (((Animator)(collision.transform.gameObject.GetComponent(typeof(Animator)))).GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Bola"))
 						{
 							script_main.ConvertirABola(false);
 							float set = transform.position.y + 1.7f;
@@ -275,11 +267,10 @@ public class Elevador : MonoBehaviour
 						}
 						AManager.cinematica = true;
 						AManager.player.GetComponent<Rigidbody>().isKinematic = true;
-						Puerta p = ((Puerta)(((GameObject)transform.parent.gameObject).GetComponent(typeof(Puerta))));
+						Puerta p = ((Puerta)(transform.parent.gameObject.GetComponent(typeof(Puerta))));
 						if (p)
 						{
 							p.SetSubiendoElevador(true);
-							p = null;
 						}
 						if (Application.loadedLevelName.StartsWith("Level"))
 						{
@@ -287,15 +278,15 @@ public class Elevador : MonoBehaviour
 							{
 								// For an end-of-level door the target becomes 12.5 above the
 								// player at the moment of contact.
-								pos_altura_final = new Vector3(AManager.player.transform.position.x,AManager.player.transform.position.y + (float)12.5,AManager.player.transform.position.z);
-								Debug.Log(RuntimeServices.op_Addition("I am level, pos altura final ",pos_altura_final));
+								pos_altura_final = new Vector3(AManager.player.transform.position.x,AManager.player.transform.position.y + 12.5f,AManager.player.transform.position.z);
+								Debug.Log("I am level, pos altura final " + pos_altura_final);
 							}
 						}
 						if (!subir)
 						{
 							caminar_al_centro = true;
-							((Animator)(((GameObject)collision.transform.gameObject).GetComponent(typeof(Animator)))).SetBool("Correr",true);
-							Debug.Log(RuntimeServices.op_Addition("No Up, caminar al centro  ",caminar_al_centro));
+							((Animator)(collision.transform.gameObject.GetComponent(typeof(Animator)))).SetBool("Correr",true);
+							Debug.Log("No Up, caminar al centro  " + caminar_al_centro);
 						}
 					}
 				}
