@@ -55,14 +55,13 @@ public class Caja : MonoBehaviour
 	{
 		// Awake overrides the constructor's 30, so the wake-up radius is 5 units.
 		distance = 5;
-		if (((Transform)transform).name.StartsWith("Caja_sorpresa") || ((Transform)transform).name.StartsWith("Caja_cristal"))
+		if (transform.name.StartsWith("Caja_sorpresa") || transform.name.StartsWith("Caja_cristal"))
 		{
 			Main main = (Main)GameObject.Find("Script").GetComponent("Main");
 			// Every surprise or crystal box adds its spheres to the level's total points, even if
 			// it is never broken.
 			main.AddPuntosNivelTotal(cantidad_esferas);
-			main = null;
-			if (((Transform)transform).name.StartsWith("Caja_cristal"))
+			if (transform.name.StartsWith("Caja_cristal"))
 			{
 				esfera_cristal = AManager.GetChildByName(transform, "Esfera_puntos").gameObject;
 			}
@@ -83,21 +82,21 @@ public class Caja : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)GetComponent<Rigidbody>())
+		if (GetComponent<Rigidbody>())
 		{
-			velocidad = ((Rigidbody)GetComponent<Rigidbody>()).velocity.magnitude;
+			velocidad = GetComponent<Rigidbody>().velocity.magnitude;
 		}
 		int i;
 		if (destruir)
 		{
-			if (((Transform)transform).name.StartsWith("Caja_sorpresa") || ((Transform)transform).name.StartsWith("Caja_cristal"))
+			if (transform.name.StartsWith("Caja_sorpresa") || transform.name.StartsWith("Caja_cristal"))
 			{
 				// The contando flag makes spheres spawn only once, even though destruir stays true
 				// every frame afterwards.
 				if (cantidad_esferas > 0 && !contando)
 				{
 					contando = true;
-					if ((bool)esfera_cristal)
+					if (esfera_cristal)
 					{
 						UnityEngine.Object.DestroyObject(esfera_cristal.gameObject);
 					}
@@ -112,13 +111,13 @@ public class Caja : MonoBehaviour
 					InvokeRepeating("DesplazarEsferasConRetraso", 0, 0.3f);
 				}
 			}
-			else if (((Transform)transform).name.StartsWith("Caja_metal"))
+			else if (transform.name.StartsWith("Caja_metal"))
 			{
 				// The scale drops by speed every frame with no deltaTime, so the shrink rate
 				// depends on frame rate.
-				if (!(((Transform)transform).localScale.x <= 0))
+				if (!(transform.localScale.x <= 0))
 				{
-					((Transform)transform).localScale = ((Transform)transform).localScale - new Vector3(speed, speed, speed);
+					transform.localScale = transform.localScale - new Vector3(speed, speed, speed);
 				}
 				else
 				{
@@ -128,13 +127,13 @@ public class Caja : MonoBehaviour
 					UnityEngine.Object.DestroyObject(gameObject);
 				}
 			}
-			else if (((Transform)transform).name.StartsWith("Caja_cristal"))
+			else if (transform.name.StartsWith("Caja_cristal"))
 			{
 				// Alpha is lerped toward -1, so it can actually reach -1 and end the fade; a
 				// target of 0 would only ever approach it.
-				if (!(((Transform)((Transform)transform)).GetComponent<Renderer>().material.color.a <= -1))
+				if (!(transform.GetComponent<Renderer>().material.color.a <= -1))
 				{
-					((Transform)((Transform)transform)).GetComponent<Renderer>().material.color = Color.Lerp(((Transform)((Transform)transform)).GetComponent<Renderer>().material.color, new Color(((Transform)((Transform)transform)).GetComponent<Renderer>().material.color.r, ((Transform)((Transform)transform)).GetComponent<Renderer>().material.color.g, ((Transform)((Transform)transform)).GetComponent<Renderer>().material.color.b, -1), Time.deltaTime * 1);
+					transform.GetComponent<Renderer>().material.color = Color.Lerp(transform.GetComponent<Renderer>().material.color, new Color(transform.GetComponent<Renderer>().material.color.r, transform.GetComponent<Renderer>().material.color.g, transform.GetComponent<Renderer>().material.color.b, -1), Time.deltaTime * 1);
 				}
 				else
 				{
@@ -142,10 +141,10 @@ public class Caja : MonoBehaviour
 				}
 			}
 		}
-		if ((bool)AManager.player)
+		if (AManager.player)
 		{
 			// Boxes on a roulette are pinned to their start pose so physics cannot knock them off.
-			if ((bool)transform.parent && ((Transform)transform.parent).name.StartsWith("Ruleta_cajas"))
+			if (transform.parent && transform.parent.name.StartsWith("Ruleta_cajas"))
 			{
 				transform.localPosition = local_pos;
 				transform.localRotation = local_rot;
@@ -155,9 +154,9 @@ public class Caja : MonoBehaviour
 				// Assumes a Rigidbody exists; during cutscenes a box without one would throw here.
 				GetComponent<Rigidbody>().isKinematic = true;
 			}
-			else if ((bool)GetComponent<Rigidbody>())
+			else if (GetComponent<Rigidbody>())
 			{
-				if (((Rigidbody)GetComponent<Rigidbody>()).isKinematic)
+				if (GetComponent<Rigidbody>().isKinematic)
 				{
 					// A sleeping box wakes within distance, with a small downward push to start it
 					// falling.
@@ -171,11 +170,11 @@ public class Caja : MonoBehaviour
 				{
 					// A far box only goes back to kinematic once it is almost still (under 0.5) or
 					// sits under a roulette-tagged parent; kinematic_manual keeps it awake.
-					if (!(((Rigidbody)GetComponent<Rigidbody>()).velocity.magnitude >= 0.5f))
+					if (!(GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))
 					{
 						GetComponent<Rigidbody>().isKinematic = true;
 					}
-					else if ((bool)transform.parent && ((Transform)transform.parent).tag == "Ruleta_cajas")
+					else if (transform.parent && transform.parent.tag == "Ruleta_cajas")
 					{
 						GetComponent<Rigidbody>().isKinematic = true;
 					}
@@ -186,26 +185,26 @@ public class Caja : MonoBehaviour
 
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		if (((Transform)collision.transform).tag == "Plataforma_inestable")
+		if (collision.transform.tag == "Plataforma_inestable")
 		{
 			// Remembers which unstable platform the box rests on; exit resets it to -1.
-			id_sobre_plataforma_inestable = ((UnityEngine.Object)collision.transform).GetInstanceID();
+			id_sobre_plataforma_inestable = collision.transform.GetInstanceID();
 		}
-		else if (((Transform)collision.transform).tag == "Caja")
+		else if (collision.transform.tag == "Caja")
 		{
 			if (destruir)
 			{
-				if ((bool)((Transform)((Transform)transform)).GetComponent<Collider>())
+				if (transform.GetComponent<Collider>())
 				{
-					if ((bool)collision.collider)
+					if (collision.collider)
 					{
-						if (((Transform)((Transform)transform)).GetComponent<Collider>().enabled)
+						if (transform.GetComponent<Collider>().enabled)
 						{
 							if (collision.collider.enabled)
 							{
 								// A box being destroyed stops colliding with other boxes so it
 								// does not shove them.
-								Physics.IgnoreCollision(((Transform)((Transform)transform)).GetComponent<Collider>(), collision.collider);
+								Physics.IgnoreCollision(transform.GetComponent<Collider>(), collision.collider);
 							}
 						}
 					}
@@ -216,7 +215,7 @@ public class Caja : MonoBehaviour
 
 	public virtual void OnCollisionExit(Collision collision)
 	{
-		if (((Transform)collision.transform).tag == "Plataforma_inestable")
+		if (collision.transform.tag == "Plataforma_inestable")
 		{
 			id_sobre_plataforma_inestable = -1;
 		}
@@ -224,7 +223,7 @@ public class Caja : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Transform)((Transform)other).transform).tag == "Chivato_caida" || ((Transform)((Transform)other).transform).tag == "Agua")
+		if (other.transform.tag == "Chivato_caida" || other.transform.tag == "Agua")
 		{
 			UnityEngine.Object.DestroyObject(gameObject);
 		}
@@ -235,9 +234,9 @@ public class Caja : MonoBehaviour
 		Esfera_caja esfera_caja = null;
 		// A sphere already destroyed (for example collected) still counts toward the total, so the
 		// repeat always ends after cantidad_esferas calls.
-		if ((bool)esferas_creadas[indice])
+		if (esferas_creadas[indice])
 		{
-			esfera_caja = (Esfera_caja)((Transform)esferas_creadas[indice].transform).GetComponent(typeof(Esfera_caja));
+			esfera_caja = (Esfera_caja)esferas_creadas[indice].transform.GetComponent(typeof(Esfera_caja));
 			esfera_caja.SetTocada(true);
 			n_esferas_tocadas++;
 		}
@@ -249,7 +248,6 @@ public class Caja : MonoBehaviour
 		indice++;
 		if (n_esferas_tocadas == cantidad_esferas)
 		{
-			esfera_caja = null;
 			CancelInvoke("DesplazarEsferasConRetraso");
 			// Cancels the repeat before destroying, so it never reads past the end of the array.
 			UnityEngine.Object.DestroyObject(gameObject);
@@ -260,14 +258,13 @@ public class Caja : MonoBehaviour
 	{
 		Main main = (Main)GameObject.Find("Script").GetComponent("Main");
 		main.PlayGlassBreakSound();
-		main = null;
-		((Transform)caja).GetComponent<Renderer>().enabled = false;
-		((Transform)caja).GetComponent<Rigidbody>().isKinematic = true;
+		caja.GetComponent<Renderer>().enabled = false;
+		caja.GetComponent<Rigidbody>().isKinematic = true;
 		Transform current;
 		// Shows the hidden children of the box; physics pieces ignore the player, and point
 		// spheres are unparented and made collectable. The children are listed first, so
 		// unparenting one skips none.
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Transform)caja).transform.Cast<Transform>().ToList());
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(caja.transform.Cast<Transform>().ToList());
 		while (enumerator.MoveNext())
 		{
 			object obj = enumerator.Current;
@@ -276,19 +273,19 @@ public class Caja : MonoBehaviour
 				obj = RuntimeServices.Coerce(obj, typeof(Transform));
 			}
 			current = (Transform)obj;
-			((Transform)current).gameObject.SetActive(true);
+			current.gameObject.SetActive(true);
 			UnityRuntimeServices.Update(enumerator, (object)current);
-			if ((bool)((Transform)current).GetComponent<Rigidbody>())
+			if (current.GetComponent<Rigidbody>())
 			{
 				// Assumes every child with a Rigidbody also has a Collider.
-				Physics.IgnoreCollision(((Transform)current).GetComponent<Collider>(), ((Transform)AManager.player.transform).GetComponent<Collider>());
+				Physics.IgnoreCollision(current.GetComponent<Collider>(), AManager.player.transform.GetComponent<Collider>());
 				UnityRuntimeServices.Update(enumerator, (object)current);
 			}
-			if (((Transform)((Transform)current).transform).tag == "Esfera_punto")
+			if (current.transform.tag == "Esfera_punto")
 			{
-				((Transform)current).transform.parent = null;
+				current.transform.parent = null;
 				UnityRuntimeServices.Update(enumerator, (object)current);
-				((Transform)current).GetComponent<Collider>().enabled = true;
+				current.GetComponent<Collider>().enabled = true;
 				UnityRuntimeServices.Update(enumerator, (object)current);
 			}
 		}
@@ -304,10 +301,10 @@ public class Caja : MonoBehaviour
 		destruir = result;
 		// Only surprise boxes advance the broken-box counter and refresh the "current/total" score
 		// text.
-		if (((Transform)transform).name.StartsWith("Caja_sorpresa"))
+		if (transform.name.StartsWith("Caja_sorpresa"))
 		{
 			AManager.cajas_nivel_actuales++;
-			((TextMesh)GameObject.Find("Score_3D_cajas").GetComponent(typeof(TextMesh))).text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, AManager.cajas_nivel_actuales), "/"), AManager.cajas_nivel_totales);
+			((TextMesh)GameObject.Find("Score_3D_cajas").GetComponent(typeof(TextMesh))).text = string.Empty + AManager.cajas_nivel_actuales + "/" + AManager.cajas_nivel_totales;
 		}
 	}
 
@@ -323,15 +320,15 @@ public class Caja : MonoBehaviour
 
 	public virtual void OnDestroy()
 	{
-		if ((bool)transform.parent)
+		if (transform.parent)
 		{
-			if (!((Transform)transform.parent).name.StartsWith("Ruleta_caja"))
+			if (!transform.parent.name.StartsWith("Ruleta_caja"))
 			{
 				// Removes the parent group once this is its last child (childCount under 2);
 				// roulette parents are kept.
-				if (((Transform)((Transform)transform.parent)).transform.childCount < 2)
+				if (transform.parent.transform.childCount < 2)
 				{
-					UnityEngine.Object.DestroyObject(((Transform)((Transform)transform.parent)).gameObject);
+					UnityEngine.Object.DestroyObject(transform.parent.gameObject);
 				}
 			}
 		}
