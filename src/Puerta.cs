@@ -69,7 +69,7 @@ public class Puerta : MonoBehaviour
 		// A child tagged "Candado" marks the door as locked from the start.
 		foreach (Transform child in transform)
 		{
-			if (((Component)((Component)child).transform).tag == "Candado")
+			if (child.transform.tag == "Candado")
 			{
 				bloqueada = true;
 				break;
@@ -80,29 +80,27 @@ public class Puerta : MonoBehaviour
 	public virtual void Start()
 	{
 		script_main = (Main)GameObject.Find("Script").GetComponent("Main");
-		puerta_izq = ((Component)((Component)transform.Find("Puerta_izquierda"))).gameObject;
+		puerta_izq = transform.Find("Puerta_izquierda").gameObject;
 		// Kinematic bodies with continuous detection let the scripted panels push colliders
 		// without being moved by physics.
 		Rigidbody rigidbody_izq = (Rigidbody)puerta_izq.gameObject.AddComponent(typeof(Rigidbody));
 		rigidbody_izq.isKinematic = true;
 		rigidbody_izq.useGravity = false;
 		rigidbody_izq.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
-		rigidbody_izq = null;
-		puerta_der = ((Component)((Component)transform.Find("Puerta_derecha"))).gameObject;
+		puerta_der = transform.Find("Puerta_derecha").gameObject;
 		Rigidbody rigidbody_der = (Rigidbody)puerta_der.gameObject.AddComponent(typeof(Rigidbody));
 		rigidbody_der.isKinematic = true;
 		rigidbody_der.useGravity = false;
 		rigidbody_der.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
-		rigidbody_der = null;
 		// Closed positions are the panels' starting local positions; closing slerps back to them.
 		pos_puerta_izq_cerrada = puerta_izq.transform.localPosition;
 		pos_puerta_der_cerrada = puerta_der.transform.localPosition;
 		
 		foreach (Transform child in transform)
 		{
-			if (((UnityEngine.Object)((Component)child).transform).name == "Suelo")
+			if (child.transform.name == "Suelo")
 			{
-				elevador = ((Component)child).gameObject;
+				elevador = child.gameObject;
 				break;
 			}
 		}
@@ -110,7 +108,7 @@ public class Puerta : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((bool)(UnityEngine.Object)AManager.player)
+		if (AManager.player)
 		{
 			// Nearness is measured to the "Suelo" child, not the door itself, and is ignored while
 			// the elevator is rising.
@@ -200,9 +198,9 @@ public class Puerta : MonoBehaviour
 	{
 		script_main = (Main)GameObject.Find("Script").GetComponent("Main");
 		// Level-end doors open only when the player holds the key; other doors open unless locked.
-		if (((UnityEngine.Object)((Component)this).transform).name.StartsWith("Puerta_fin_nivel"))
+		if (this.transform.name.StartsWith("Puerta_fin_nivel"))
 		{
-			Debug.Log(RuntimeServices.Coerce(RuntimeServices.op_Addition("on player near, tiene llave ", AManager.tiene_llave), typeof(string)));
+			Debug.Log("on player near, tiene llave " + AManager.tiene_llave);
 			if (AManager.tiene_llave)
 			{
 				bloqueada = false;
@@ -224,17 +222,17 @@ public class Puerta : MonoBehaviour
 			bloqueado_reproducido = true;
 			script_main.PlayLockedSound();
 		}
-		if (!((UnityEngine.Object)((Component)this).transform).name.StartsWith("Puerta_fin_nivel"))
+		if (!this.transform.name.StartsWith("Puerta_fin_nivel"))
 		{
 			// The next level comes from the door name from character 6: one digit if the name is 7
 			// characters or shorter, otherwise two. A name like "Puerta3" gives 3.
-			AManager.next_level = int.Parse(((UnityEngine.Object)((Component)this).transform).name.Substring(6, ((UnityEngine.Object)((Component)this).transform).name.Length <= 7 ? 1 : 2));
+			AManager.next_level = int.Parse(this.transform.name.Substring(6, this.transform.name.Length <= 7 ? 1 : 2));
 		}
 	}
 
 	public virtual void HasKey()
 	{
-		if (((UnityEngine.Object)((Component)this).transform).name.StartsWith("Puerta_fin_nivel"))
+		if (this.transform.name.StartsWith("Puerta_fin_nivel"))
 		{
 			if (AManager.tiene_llave)
 			{
@@ -242,11 +240,11 @@ public class Puerta : MonoBehaviour
 				
 				foreach (Transform child in transform)
 				{
-					if (((Component)((Component)child).transform).tag == "Candado")
+					if (child.transform.tag == "Candado")
 					{
-						((Component)child).GetComponent<Rigidbody>().isKinematic = false;
-						Objeto objeto = (Objeto)((Component)((Component)child).transform).GetComponent(typeof(Objeto));
-						if ((bool)(UnityEngine.Object)objeto && !objeto.GetTocada())
+						child.GetComponent<Rigidbody>().isKinematic = false;
+						Objeto objeto = (Objeto)child.transform.GetComponent(typeof(Objeto));
+						if (objeto && !objeto.GetTocada())
 						{
 							objeto.SetTocada(true);
 						}
