@@ -85,9 +85,9 @@ public class Nave : MonoBehaviour {
 				{
 					// As in Player_controller: the editor or a connected pad reads the input axes,
 					// and a device with no pad reads the on-screen joystick.
-					bool mobile_device = ((Input.GetJoystickNames()).Length>0);
-					float horizontal = (AManager.TestingInEditor() || mobile_device) ? Input.GetAxis("Horizontal") : joystick.position.x;
-					float vertical = (AManager.TestingInEditor() || mobile_device) ? Input.GetAxis("Vertical") : joystick.position.y;
+					bool pad_connected = ((Input.GetJoystickNames()).Length>0);
+					float horizontal = (AManager.TestingInEditor() || pad_connected) ? Input.GetAxis("Horizontal") : joystick.position.x;
+					float vertical = (AManager.TestingInEditor() || pad_connected) ? Input.GetAxis("Vertical") : joystick.position.y;
 					
 				    Vector3 forward = new Vector3();
 				    forward += ((Camera)Camera.main.GetComponent("Camera")).transform.right * horizontal * Time.deltaTime * 10 ;
@@ -247,7 +247,6 @@ public class Nave : MonoBehaviour {
 				SmoothFollowCustom componentSmoothFollow = (SmoothFollowCustom)((Camera)Camera.main.GetComponent("Camera")).transform.GetComponent("SmoothFollowCustom");
 				// The camera limits vertical rotation only while the player is aboard.
 				componentSmoothFollow.LimitYrotation(enter);
-				componentSmoothFollow = null;
 				
 			}
 		}
@@ -258,7 +257,6 @@ public class Nave : MonoBehaviour {
 		if(changeHeight)componentSmoothFollow.height = altura;
 		if(changeRot)componentSmoothFollow.rotationDamping = rot;
 		if(change_distance)componentSmoothFollow.distance = distance;
-		componentSmoothFollow = null;
 	}
 	
 	public virtual void SetEnterShip (bool result) {
