@@ -8,9 +8,6 @@ using Boo.Lang.Runtime;
 [Serializable()]
 public class Enemigo1 : MonoBehaviour
 {
-	#pragma warning disable 168
-	#pragma warning restore 168
-	
 	private Animator animator;
 	
 	private bool levantarse;
@@ -79,7 +76,7 @@ public class Enemigo1 : MonoBehaviour
 								if (!explotar)
 								{
 									explotar = true;
-									InvokeRepeating("PlayAlarm",(float)1,(float)1);
+									InvokeRepeating("PlayAlarm",1,1);
 								}
 							}
 						}
@@ -89,11 +86,11 @@ public class Enemigo1 : MonoBehaviour
 							// 0 at 1.5, giving a repeating pulse.
 							if (radar.transform.localScale.x < 1.5f)
 							{
-								radar.transform.localScale = radar.transform.localScale + new Vector3(speed_scale * Time.deltaTime,(float)0,speed_scale * Time.deltaTime);
+								radar.transform.localScale = radar.transform.localScale + new Vector3(speed_scale * Time.deltaTime,0,speed_scale * Time.deltaTime);
 							}
 							else
 							{
-								radar.transform.localScale = new Vector3((float)0,(float)1,(float)0);
+								radar.transform.localScale = new Vector3(0,1,0);
 							}
 						}
 						else
@@ -112,7 +109,7 @@ public class Enemigo1 : MonoBehaviour
 			{
 				if (transform.position.y < altura_final - 0.01f)
 				{
-					Debug.Log(RuntimeServices.op_Addition("levantarse ",altura_final));
+					Debug.Log("levantarse " + altura_final);
 					transform.position = Vector3.Slerp(transform.position,new Vector3(transform.position.x,altura_final,transform.position.z),Time.deltaTime * 20);
 				}
 				else
@@ -151,7 +148,7 @@ public class Enemigo1 : MonoBehaviour
 		Renderer[] objRenders = objeto.GetComponentsInChildren<Renderer>();
 		// Returns the first renderer found among this object and its children, or null if there is
 		// none.
-		return ((!(i >= objRenders.Length) ? ((Renderer)(objRenders[i].GetComponent<Renderer>())) : null));
+		return ((!(i >= objRenders.Length) ? objRenders[i].GetComponent<Renderer>() : null));
 	}
 	
 	public virtual void  OnCollisionEnter(Collision collision)
@@ -209,7 +206,6 @@ public class Enemigo1 : MonoBehaviour
 			}
 			transform.GetComponent<Collider>().enabled = false;
 			CancelInvoke("PlayAlarm");
-			s = null;
 		}
 	}
 	
@@ -225,7 +221,6 @@ public class Enemigo1 : MonoBehaviour
 		{
 			Explotar();
 		}
-		s = null;
 	}
 	
 	public virtual void  Main()
