@@ -5,9 +5,6 @@ using Boo.Lang.Runtime;
 [Serializable()]
 public class Enemigo2 : MonoBehaviour
 {
-	#pragma warning disable 168
-	#pragma warning restore 168
-	
 	public Color c1 = Color.yellow;
 	
 	public Color c2 = Color.red;
@@ -36,8 +33,8 @@ public class Enemigo2 : MonoBehaviour
 		lineRenderer.SetColors(c1,c2);
 		lineRenderer.SetWidth(0.1f,0.1f);
 		lineRenderer.SetVertexCount(2);
-		InvokeRepeating("LookRandomPosition",(float)0,(float)2);
-		InvokeRepeating("Shoot",(float)0,0.5f);
+		InvokeRepeating("LookRandomPosition",0,2);
+		InvokeRepeating("Shoot",0,0.5f);
 	}
 	
 	public virtual void  Update()
@@ -56,8 +53,8 @@ public class Enemigo2 : MonoBehaviour
 					// turning toward a random rotation that changes every 2 s.
 					if (AManager.player_invisible || distancia > dist_disparo)
 					{
-						transform.rotation = Quaternion.Slerp(transform.rotation,look_random_rotation,((float)2) * Time.deltaTime);
-						transform.position = Vector3.Slerp(transform.position,pos_ini,((float)1) * Time.deltaTime);
+						transform.rotation = Quaternion.Slerp(transform.rotation,look_random_rotation,2 * Time.deltaTime);
+						transform.position = Vector3.Slerp(transform.position,pos_ini,1 * Time.deltaTime);
 					}
 					else
 					{
@@ -65,7 +62,7 @@ public class Enemigo2 : MonoBehaviour
 						{
 							// It follows the player 3 units above, unless altura_fija keeps its
 							// current height.
-							transform.position = Vector3.Slerp(transform.position,new Vector3(AManager.player.transform.position.x,(!altura_fija ? AManager.player.transform.position.y + 3 : transform.position.y),AManager.player.transform.position.z),((float)1) * Time.deltaTime);
+							transform.position = Vector3.Slerp(transform.position,new Vector3(AManager.player.transform.position.x,(!altura_fija ? AManager.player.transform.position.y + 3 : transform.position.y),AManager.player.transform.position.z),1 * Time.deltaTime);
 							lineRenderer.SetPosition(0,AManager.player.transform.position);
 							lineRenderer.SetPosition(1,transform.position);
 							transform.LookAt(AManager.player.transform);
@@ -98,7 +95,6 @@ public class Enemigo2 : MonoBehaviour
 				s.PlayLaser();
 				lineRenderer.enabled = true;
 				s.QuitarEnergia();
-				s = null;
 				// Each shot shows the beam for 0.2 s and drains energy once.
 				Invoke("ApagarLaser",0.2f);
 			}
