@@ -4,9 +4,6 @@ using UnityEngine;
 [Serializable()]
 public class Esfera_caja : MonoBehaviour
 {
-	#pragma warning disable 168
-	#pragma warning restore 168
-	
 	public bool tocada;
 	
 	private bool visible;
@@ -39,12 +36,11 @@ public class Esfera_caja : MonoBehaviour
 				if (!sumada)
 				{
 					sumada = true;
-					((Collider)(((Transform)transform).GetComponent<Collider>())).enabled = false;
+					transform.GetComponent<Collider>().enabled = false;
 					Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 					s.PlayScoreSound();
 					AManager.puntos += 5;
-					Objeto obj = null;
-					obj = ((Objeto)(GetComponent(typeof(Objeto))));
+					Objeto obj = (Objeto)GetComponent(typeof(Objeto));
 					// The sphere tally and score panel advance only if the Objeto was not already
 					// marked as touched.
 					if (!obj.GetTocada())
@@ -53,8 +49,6 @@ public class Esfera_caja : MonoBehaviour
 						s.SumarEsfera();
 						s.MostrarPanelScoreDelay();
 					}
-					s = null;
-					obj = null;
 				}
 			}
 		}
