@@ -37,8 +37,8 @@ public class Esfera_caja : MonoBehaviour
 				{
 					sumada = true;
 					transform.GetComponent<Collider>().enabled = false;
-					Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
-					s.PlayScoreSound();
+					Main script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
+					script_main.PlayScoreSound();
 					AManager.puntos += 5;
 					Objeto obj = (Objeto)GetComponent(typeof(Objeto));
 					// The sphere tally and score panel advance only if the Objeto was not already
@@ -46,8 +46,8 @@ public class Esfera_caja : MonoBehaviour
 					if (!obj.GetTocada())
 					{
 						obj.SetTocada(true);
-						s.SumarEsfera();
-						s.MostrarPanelScoreDelay();
+						script_main.SumarEsfera();
+						script_main.MostrarPanelScoreDelay();
 					}
 				}
 			}
