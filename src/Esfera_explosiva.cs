@@ -85,19 +85,15 @@ public class Esfera_explosiva : MonoBehaviour {
 				}else if(colliders[i].transform.tag == "Enemigo1"){ 
 					Enemigo1 script_enemigo= (Enemigo1)colliders[i].transform.GetComponent(typeof(Enemigo1));
 					script_enemigo.Explotar();
-					script_enemigo=null;
 				}else if(colliders[i].transform.tag == "Enemigo2"){ 
 					Objeto script=(Objeto)colliders[i].transform.GetComponent(typeof(Objeto));
 					script.SetTocada(true);
-					script=null;
 					Enemigo2 script_enemigo2= (Enemigo2)colliders[i].transform.GetComponent(typeof(Enemigo2));
 					script_enemigo2.OffShoot();
-					script_enemigo2=null;
 
 				}
 				
 			}
-			colliders=null;
 			// A single explosion sound plays however many boxes were hit.
 			if(reproducir_explosion)
 				script_main.PlayExplossionSound();
