@@ -109,10 +109,9 @@ public class SplashScreen : MonoBehaviour{
 	}
 
 	public void OnGUI(){
-		var alphaF = alpha_fondo;
 		var colorF = GUI.color;
     	// This alpha also carries over to the hourglass drawn just after.
-    	colorF.a = alphaF;
+    	colorF.a = alpha_fondo;
     	GUI.color = colorF;
     	
 		//fondo negro antes de cargar la escena
@@ -134,9 +133,8 @@ public class SplashScreen : MonoBehaviour{
 		//el botón de play se pone transparente
 		GUI.backgroundColor = Color.clear;
 		
-		var alphaP = alpha_play;
 		var colorP = GUI.color;
-    	colorP.a = alphaP;
+    	colorP.a = alpha_play;
     	GUI.color = colorP;
 		if(GUI.Button(new Rect((Screen.width / 2) - (80 / 2), (Screen.height / 2) - (80 / 2), 80, 80) , play_actual)){
 			// The button only reacts once alpha_play is above 1; nothing shown here raises
