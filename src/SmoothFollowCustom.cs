@@ -247,18 +247,16 @@ public class SmoothFollowCustom : MonoBehaviour  {
 	public void OnGUI(){
 		//muestra la zona en la que se rota la cámara
 		if(textura_zona_camara){
-			var alpha = alpha_square;
 			var color = GUI.color;
-			color.a = alpha;
+			color.a = alpha_square;
 			GUI.color = color;
 			
 			GUI.DrawTexture(limit_zone_camera,textura_zona_camara);
 		}
 		
 		if(camera_off){
-			var alpha2 = alpha_camera_off;
 			var color2 = GUI.color;
-			color2.a = alpha2;
+			color2.a = alpha_camera_off;
 			GUI.color = color2;
 			
 			//para que no esté pixelado el asset
