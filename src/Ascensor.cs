@@ -35,7 +35,7 @@ public partial class Ascensor : MonoBehaviour
     public virtual void Start()
     {
         velocity = new Vector3(0, speed, 0);
-        carga = ((Transform) AManager.GetChildByName(transform, "Carga"));
+        carga = AManager.GetChildByName(transform, "Carga");
         // The local Y limits of travel. The lift always eases toward one of these two.
         pos_y_down = -16.96999f;
         pos_y_up = 21.643f;
@@ -54,8 +54,8 @@ public partial class Ascensor : MonoBehaviour
             {
                 // Parenting to Carga carries the player with the lift. Outside the platform the
                 // parent is set to null, which drops any other parent the player had nearby.
-                AManager.player.transform.parent = DentroDePlataforma(((GameObject) (transform).gameObject), AManager.player, 2) ? ((Transform) carga) : null;
-                if (DentroDePlataforma(((GameObject) (transform).gameObject), AManager.player, 2))
+                AManager.player.transform.parent = DentroDePlataforma(transform.gameObject, AManager.player, 2) ? carga : null;
+                if (DentroDePlataforma(transform.gameObject, AManager.player, 2))
                 {
                     cargado = true;
                     // dentro detects the moment of boarding, so the direction flips once per
@@ -97,17 +97,17 @@ public partial class Ascensor : MonoBehaviour
     {
         // Compared with the lift's world origin. With the origin at y 0, a player at 2 calls it
         // up, and a player at 1.5 sends it down.
-        return (float) transform.TransformPoint((Vector2.zero)).y + 1.7f < (float) AManager.player.transform.position.y;
+        return transform.TransformPoint((Vector2.zero)).y + 1.7f < AManager.player.transform.position.y;
     }
 
     public virtual GameObject GetSuelo()
     {
-        return ((GameObject) (transform).gameObject);
+        return transform.gameObject;
     }
 
     public virtual Transform GetCarga()
     {
-        return ((Transform) carga);
+        return carga;
     }
 
     public virtual void SetCargado(bool result)
@@ -124,8 +124,7 @@ public partial class Ascensor : MonoBehaviour
     {
         foreach (Renderer asignable in objeto.GetComponentsInChildren(typeof (Renderer)))
         {
-            Renderer renderer;
-            renderer = ((Renderer) (asignable).GetComponent<Renderer>());
+            Renderer renderer = asignable.GetComponent<Renderer>();
             return renderer;
         }
 
@@ -139,7 +138,7 @@ public partial class Ascensor : MonoBehaviour
     {
         Renderer renderer;
         renderer = GetRenderer(obj.transform.gameObject);
-        return (bool) plataforma.GetComponent<Renderer>() && (UnityEngine.Object) (plataforma.GetComponent<Renderer>()) != (UnityEngine.Object) null && (UnityEngine.Object) renderer != (UnityEngine.Object) null && (renderer.bounds.max.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x && renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x || renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x && renderer.bounds.min.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x) && (renderer.bounds.max.z > plataforma.GetComponent<Renderer>().bounds.min.z && renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z || renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z && renderer.bounds.min.z > plataforma.GetComponent<Renderer>().bounds.min.z);
+        return plataforma.GetComponent<Renderer>() && plataforma.GetComponent<Renderer>() != null && renderer != null && (renderer.bounds.max.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x && renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x || renderer.bounds.min.x - margen < plataforma.GetComponent<Renderer>().bounds.max.x && renderer.bounds.min.x + margen > plataforma.GetComponent<Renderer>().bounds.min.x) && (renderer.bounds.max.z > plataforma.GetComponent<Renderer>().bounds.min.z && renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z || renderer.bounds.min.z < plataforma.GetComponent<Renderer>().bounds.max.z && renderer.bounds.min.z > plataforma.GetComponent<Renderer>().bounds.min.z);
     }
 
     public virtual void Main()
