@@ -94,7 +94,7 @@ public class RotateRelativePivot : MonoBehaviour
 	public virtual void Awake()
 	{
 		rotationSpeedManually = 20;
-		max_zone_camera = new Vector2((float)50, (float)20);
+		max_zone_camera = new Vector2(50, 20);
 		depurador = ((GUIText)(GameObject.Find("Depurador").GetComponent("GUIText")));
 		if (AManager.TestingInEditor())
 		{
@@ -112,7 +112,7 @@ public class RotateRelativePivot : MonoBehaviour
 		{
 			// The touch area is centred and half the screen wide, 220 pixels shorter than the
 			// screen.
-			limit_zone_camera = new Rect((float)(Screen.width / 2 - (Screen.width - Screen.width / 2) / 2), (float)(Screen.height / 2 - (Screen.height - 220) / 2), (float)(Screen.width / 2), (float)(Screen.height - 220));
+			limit_zone_camera = new Rect(Screen.width / 2 - (Screen.width - Screen.width / 2) / 2, Screen.height / 2 - (Screen.height - 220) / 2, Screen.width / 2, Screen.height - 220);
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				Touch position_touch = Input.GetTouch(i);
@@ -188,7 +188,7 @@ public class RotateRelativePivot : MonoBehaviour
 				}
 			}
 		}
-		if (rotateByJoystick && ((Array)Input.GetJoystickNames()).Length > 0)
+		if (rotateByJoystick && Input.GetJoystickNames().Length > 0)
 		{
 			Vector2 joystick_axis = new Vector2(Input.GetAxis("HorizontalRight"), Input.GetAxis("VerticalRight"));
 			current_pos = joystick_axis;
@@ -210,7 +210,7 @@ public class RotateRelativePivot : MonoBehaviour
 			}
 			accelerometerDir *= Time.deltaTime;
 			// Tilt becomes a horizontal rotation input limited to ±1; vertical is always 0.
-			current_pos = new Vector2(AManager.LimitValue(accelerometerDir.z * 10 * rotationSpeedManually, 1), (float)0);
+			current_pos = new Vector2(AManager.LimitValue(accelerometerDir.z * 10 * rotationSpeedManually, 1), 0);
 			if (rotate)
 			{
 				pos_touch_camera.x = current_pos.x;
@@ -238,17 +238,17 @@ public class RotateRelativePivot : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if (!(bool)(UnityEngine.Object)target)
+		if (!target)
 		{
 			return;
 		}
 		float wantedRotationAngle = target.eulerAngles.y;
 		float wantedHeight = target.position.y + ((!AManager.subir_camara_obstaculo || !controllable_height || pos_touch_camera.y == 0) ? height : manual_height);
-		float currentRotationAngle = ((Component)this).transform.eulerAngles.y;
+		float currentRotationAngle = this.transform.eulerAngles.y;
 		// Input replaces the current yaw: full deflection 1 gives 20 degrees before damping toward
 		// the target's yaw.
 		currentRotationAngle = pos_touch_camera.x * rotationSpeedManually;
-		float currentHeight = ((Component)this).transform.position.y;
+		float currentHeight = this.transform.position.y;
 		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
 		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 		if (controllable_height)
@@ -258,20 +258,20 @@ public class RotateRelativePivot : MonoBehaviour
 		Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 		// Camera distance eases toward `distance` each frame, starting from 0.
 		smooth_distance = Vector3.Slerp(new Vector3(smooth_distance, smooth_distance, smooth_distance), new Vector3(distance, distance, distance), heightDamping * Time.deltaTime).x;
-		Vector3 targetPos = ((Component)target).transform.position;
+		Vector3 targetPos = target.transform.position;
 		if (rotate)
 		{
 			if (limitYrotation)
 			{
-				float rotY = Quaternion.Slerp(((Component)this).transform.rotation, Quaternion.Euler(((Component)this).transform.rotation.x, 0, ((Component)this).transform.rotation.z), Time.deltaTime * 5).y;
-				Quaternion clonedRotation = ((Component)this).transform.rotation;
+				float rotY = Quaternion.Slerp(this.transform.rotation, Quaternion.Euler(this.transform.rotation.x, 0, this.transform.rotation.z), Time.deltaTime * 5).y;
+				Quaternion clonedRotation = this.transform.rotation;
 				clonedRotation.y = rotY;
-				((Component)this).transform.rotation = clonedRotation;
-				((Component)this).transform.position = Vector3.Slerp(((Component)this).transform.position, targetPos - Vector3.forward * smooth_distance, 5 * Time.deltaTime);
+				this.transform.rotation = clonedRotation;
+				this.transform.position = Vector3.Slerp(this.transform.position, targetPos - Vector3.forward * smooth_distance, 5 * Time.deltaTime);
 			}
 			else
 			{
-				((Component)this).transform.position = Vector3.Slerp(((Component)this).transform.position, targetPos - currentRotation * Vector3.forward * smooth_distance, 5 * Time.deltaTime);
+				this.transform.position = Vector3.Slerp(this.transform.position, targetPos - currentRotation * Vector3.forward * smooth_distance, 5 * Time.deltaTime);
 			}
 		}
 		float hig;
@@ -284,24 +284,23 @@ public class RotateRelativePivot : MonoBehaviour
 		{
 			hig = currentHeight;
 		}
-		Vector3 cloned;
-		cloned = ((Component)this).transform.position;
+		Vector3 cloned = this.transform.position;
 		cloned.y = hig;
-		((Component)this).transform.position = cloned;
+		this.transform.position = cloned;
 		if (controllable_height && pos_touch_camera.y != 0)
 		{
 			hig = manual_height + 0.5f;
-			cloned = ((Component)this).transform.position;
+			cloned = this.transform.position;
 			cloned.y = hig;
-			((Component)this).transform.position = cloned;
+			this.transform.position = cloned;
 		}
 		else
 		{
 			hig = currentHeight;
-			cloned = ((Component)this).transform.position;
+			cloned = this.transform.position;
 			cloned.y = hig;
-			((Component)this).transform.position = cloned;
+			this.transform.position = cloned;
 		}
-		((Component)this).transform.LookAt(target);
+		this.transform.LookAt(target);
 	}
 }
