@@ -39,7 +39,7 @@ public class Esfera_caja : MonoBehaviour
 					transform.GetComponent<Collider>().enabled = false;
 					Main script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
 					script_main.PlayScoreSound();
-					AManager.puntos += 5;
+					AManager.puntos += AManager.puntosPorObjeto;
 					Objeto obj = (Objeto)GetComponent(typeof(Objeto));
 					// The sphere tally and score panel advance only if the Objeto was not already
 					// marked as touched.
