@@ -320,9 +320,8 @@ public class SmoothFollowCustom : MonoBehaviour  {
 			if(!rotateByTrigger){
 				if(limitYrotation){
 						//se limita la rotación en Y para que la cámara sólo rote en Y
-						var rotation = transform.rotation;
 						// The yaw is slerped toward zero, keeping the pitch and roll.
-						rotation = Quaternion.Slerp(transform.rotation , Quaternion.Euler(transform.eulerAngles.x , 0 , transform.eulerAngles.z) , Time.deltaTime * 5);
+						var rotation = Quaternion.Slerp(transform.rotation , Quaternion.Euler(transform.eulerAngles.x , 0 , transform.eulerAngles.z) , Time.deltaTime * 5);
 						transform.rotation = rotation;
 						transform.position = Vector3.Slerp(transform.position, position - Vector3.forward * smooth_distance , 5 * Time.deltaTime);
 				}else{
