@@ -383,7 +383,7 @@ public class Player : MonoBehaviour
             other.transform.GetComponent<Collider>().enabled = false;
             this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
                 this.script_main.PlayScoreSound();
-                AManager.puntos += 5;
+                AManager.puntos += AManager.puntosPorObjeto;
                 Objeto script_objeto = (Objeto) other.GetComponent(typeof(Objeto));
                 // Points are added even if the sphere was already touched. Only the sphere count
                 // and the score panel are guarded by the touched check.
@@ -486,7 +486,7 @@ public class Player : MonoBehaviour
             this.script_main = (Main) GameObject.Find("Script").GetComponent (typeof(Main));
             other.GetComponent<Collider>().enabled = false;
             this.script_main.PlayScoreSound();
-            AManager.puntos += 5;
+            AManager.puntos += AManager.puntosPorObjeto;
             Objeto script_objeto  = (Objeto) other.GetComponent(typeof(Objeto));
             if(!script_objeto.GetTocada())
                 script_objeto.SetTocada(true);

@@ -207,7 +207,7 @@ public class SmoothFollowCustom : MonoBehaviour  {
 			//si se ha movido los dedos muy poco... no se tiene en cuenta
 			if(Mathf.Abs(accel.z) > 0.005f){
 				// The speed sign flips with accel.y so the turn direction follows which way the
-				// device faces; line 201 sets the sign again after current_pos is built.
+				// device faces; the line after current_pos sets the sign again.
 				rotationSpeedManually = accel.y < 0 ? rotationSpeedManually : -rotationSpeedManually;
 				
 				current_pos = new Vector2(accel.z*rotationSpeedManually , 0);
@@ -350,7 +350,7 @@ public class SmoothFollowCustom : MonoBehaviour  {
 		
 		
 		// This second pass sets y again with no AManager flag, so its result overrides the one
-		// from line 329.
+		// from the first pass above.
 		camera_position = transform.position;
 		if(controllable_height && pos_touch_camera.y != 0){
 			camera_position.y = manual_height+0.5f;
