@@ -15,8 +15,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		// The game's decompiled scripts cast a Collider to its Transform.
-		public static explicit operator Transform(Collider c) { return c.transform; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public Rigidbody attachedRigidbody
 		{
