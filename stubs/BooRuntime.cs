@@ -12,7 +12,6 @@ namespace Boo.Lang.Runtime
 			if (value == null || toType.IsInstanceOfType(value)) return value;
 			return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
 		}
-		public static string op_Addition(object lhs, object rhs) { return string.Concat(lhs, rhs); }
 	}
 }
 
