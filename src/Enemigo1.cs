@@ -189,14 +189,14 @@ public class Enemigo1 : MonoBehaviour
 		if (!explotando)
 		{
 			explotando = true;
-			Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
-			Instantiate(s.explosion_prefab,this.transform.position,s.explosion_prefab.transform.rotation);
-			s.PlayExplossionSound();
+			Main script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
+			Instantiate(script_main.explosion_prefab,this.transform.position,script_main.explosion_prefab.transform.rotation);
+			script_main.PlayExplossionSound();
 			// Energy is drained only if the player is within 5 units at the moment of the
 			// explosion.
 			if (Vector3.Distance(transform.position,AManager.player.transform.position) < 5)
 			{
-				s.QuitarEnergia();
+				script_main.QuitarEnergia();
 			}
 			int i = 0;
 			Renderer[] objRenders = transform.GetComponentsInChildren<Renderer>();
@@ -212,8 +212,8 @@ public class Enemigo1 : MonoBehaviour
 	public virtual void  PlayAlarm()
 	{
 		
-		Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
-		s.PlayAlarm();
+		Main script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
+		script_main.PlayAlarm();
 		indice_alarma += 1;
 		// With the default of 8 warnings it explodes at the 8th alarm, about 8 s after being
 		// triggered.

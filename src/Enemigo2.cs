@@ -91,10 +91,10 @@ public class Enemigo2 : MonoBehaviour
 			}
 			else
 			{
-				Main s = ((Main)(GameObject.Find("Script").GetComponent("Main")));
-				s.PlayLaser();
+				Main script_main = ((Main)(GameObject.Find("Script").GetComponent("Main")));
+				script_main.PlayLaser();
 				lineRenderer.enabled = true;
-				s.QuitarEnergia();
+				script_main.QuitarEnergia();
 				// Each shot shows the beam for 0.2 s and drains energy once.
 				Invoke("ApagarLaser",0.2f);
 			}

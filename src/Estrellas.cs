@@ -93,9 +93,9 @@ public class Estrellas : MonoBehaviour {
 	}
 
 	public void FillStarsDoorsLevels(){
-		int puertas_cerradas=GameObject.FindGameObjectsWithTag("Puerta_menu").Length;
+		int total_puertas=GameObject.FindGameObjectsWithTag("Puerta_menu").Length;
 		// Levels are numbered from 1, so door i must be named "Puerta"+i to match the stored key.
-		for(int i=1;i<puertas_cerradas+1;i++){
+		for(int i=1;i<total_puertas+1;i++){
 			int estrellas_hechas=PlayerPrefs.GetInt(GAME_PREFS_STARS_SCENE+i,0);
 			Debug.Log("estrellas conseguidas "+GAME_PREFS_STARS_SCENE+i+": "+estrellas_hechas);
 			GameObject puerta=GameObject.Find("Puerta"+i);
